@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class UIInfo : MonoBehaviour
+{
+	private void Start()
+	{
+		base.useGUILayout = false;
+	}
+
+	private void Support()
+	{
+		Application.OpenURL(ProductInfo.Instance.supportUrl);
+	}
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class UILevels : MonoBehaviour
+{
+    [HideInInspector]
+    public PackageInfo package;
+
+    public UILevelItem item;
+
+    public UIGrid grid;
+
+    public UIPanel clip;
+
+    private Vector3 org;
+
+    private Vector4 orgRange;
+
+    protected void Awake()
+    {
+        // The scroll position and clip captured at startup are put back on each activation so the
+        // list opens scrolled to the top.
+        this.org = this.clip.transform.localPosition;
+        this.orgRange = this.clip.clipRange;
+    }
+
+    protected void Activate()
+    {
+        this.clip.transform.localPosition = this.org;
+        this.clip.clipRange = this.orgRange;
+        UILevelItem[] componentsInChildren = this.grid.GetComponentsInChildren<UILevelItem>();
+        for (int i = 0; i < componentsInChildren.Length; i++)
+        {
+            UILevelItem component = componentsInChildren[i];
+            Object.DestroyImmediate(component.gameObject);
+        }
+
+        // Requires package to be set before activation; UIPackages.ItemClick sets it.
+        foreach (LevelInfo info in this.package.levels)
+        {
+            UILevelItem uILevelItem = ComponentUtils.Clone(this.item);
+            uILevelItem.info = info;
+            uILevelItem.transform.parent = this.grid.transform;
+            uILevelItem.transform.localPosition = Vector3.zero;
+            uILevelItem.transform.localScale = Vector3.one;
+            // Called directly because Start on the clone would run only later.
+            uILevelItem.UpdateItem();
+        }
+        this.grid.Reposition();
+    }
+
+    private void UpdateItems()
+    {
+    }
+
+    public void ItemClick(LevelInfo info)
+    {
+        UI.instance.CheckLevel(info);
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class UIPackageItem : MonoBehaviour
+{
+    [HideInInspector]
+    public PackageInfo info;
+
+    public UILabel title;
+
+	public UISlicedSprite image;
+
+    public UISlicedSprite background;
+
+	public UILabel scores;
+
+	protected void Start()
+	{
+		this.title.text = Localizator.Get(this.info.title);
+		this.image.spriteName = this.info.spriteName;
+		this.background.color = this.info.packageColor;
+		int num = this.info.CalculateScores();
+		// Zero or negative scores show a dash instead of "0".
+		if (num > 0)
+		{
+			this.scores.text = num.ToString("#,##0");
+		}
+		else
+		{
+			this.scores.text = "-";
+		}
+	}
+
+	protected void OnClick()
+	{
+		// Assumes the item sits under a UIPackages; clicking without one would throw.
+		UIPackages parentComponent = ComponentUtils.GetParentComponent<UIPackages>(this);
+		parentComponent.ItemClick(this.info);
+	}
+}

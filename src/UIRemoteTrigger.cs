@@ -1,0 +1,63 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Fires fireMethod on target when a click or single touch raycast from cam hits this object's
+/// collider.
+/// </summary>
+public class UIRemoteTrigger : MonoBehaviour 
+{
+	public GameObject target;
+	public string fireMethod;
+	public Camera cam;
+	
+	protected void Awake()
+	{	
+		useGUILayout = false;
+	}
+	
+	protected void OnEnable()
+	{
+		StartCoroutine(checkTouch());
+	}
+	
+	IEnumerator checkTouch()
+	{
+		while(true)
+		{
+			// Yielding here only skips one frame; the input checks below still run this frame.
+			if(!target.activeInHierarchy)
+			{
+				yield return null;
+			}
+			
+			if (Input.GetMouseButtonUp(0)) 
+			{
+				handleInput(Input.mousePosition);
+			}
+
+			// Touches
+			if (Input.touchCount == 1)
+			{
+				handleInput(Input.touches[0].position);
+			}
+
+			yield return null;
+		}
+	}
+	
+	private void handleInput(Vector3 pos)
+	{
+		Ray touchRay = cam.ScreenPointToRay(pos);
+
+		RaycastHit hit;
+		Physics.Raycast(touchRay, out hit);
+
+		// If the ray hits nothing, hit.collider is null and matches only when this object has no
+		// collider.
+		if (hit.collider == collider)
+		{
+			target.SendMessage(fireMethod);
+		}
+	}
+}
