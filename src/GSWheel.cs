@@ -198,8 +198,7 @@ public class GSWheel : MonoBehaviour
 				trailTransform.position = contact.point;
 				trail.emit = true;
 				trail.minEmission = tangSpeed.magnitude * 20;
-				// The maximum is derived from the dust minimum, not from the trail minimum.
-				trail.maxEmission = dust.minEmission * 1.5f;
+				trail.maxEmission = trail.minEmission * 1.5f;
 				trail.worldVelocity = tangSpeed.normalized;
 			}
 		}

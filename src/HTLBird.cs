@@ -572,9 +572,34 @@ public class UI : MonoBehaviour {
         else if (!level.IsPassed)
         {
             var price = level.GetUnlockPrice();
-            if (level.UnlockCondition.IsInitialized)
+            // A met unlock condition opens the level; otherwise it is offered for its price.
+            if (level.UnlockCondition.IsInitialized && level.UnlockCondition.IsUnlocked)
             {
-            } 
+                LevelInfo.Unlock(level);
+                if (handler != null)
+                    handler();
+                return;
+            }
+            Quest(Localizator.Get(LocalizatorStrings.Unlock),
+                string.Format(Localizator.Get(LocalizatorStrings.UnlockPayRequest), level.Title, price),
+                delegate(bool answer)
+                {
+                    if (!answer)
+                        return;
+                    if (!GSApp.HaveEnoughMoney(price))
+                    {
+                        Quest(Localizator.Get(LocalizatorStrings.GetMoreCoins),
+                            string.Format(Localizator.Get(LocalizatorStrings.UnlockMoreCoinsRequest), price),
+                            delegate(bool res2) { if (res2) GetMoreCoins(); }, false);
+                    }
+                    else
+                    {
+                        GSApp.Buy(price);
+                        LevelInfo.Unlock(level);
+                        if (handler != null)
+                            handler();
+                    }
+                }, false);
         }
     }
 

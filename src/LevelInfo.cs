@@ -100,8 +100,7 @@ public class LevelInfo
 		{
 			if(value && !GSApp.UserProfile.FindLevel(scene))
 			{
-				// Adds the cached results field, which is null unless results was read before.
-				GSApp.UserProfile.AddLevel(_results);
+				GSApp.UserProfile.AddLevel(results);
 			}
 		}
 	}

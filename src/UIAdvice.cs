@@ -66,8 +66,58 @@ public class UIAdvice : MonoBehaviour
     private Dictionary<string, Advice> getAdvices()
     { 
         if (_advices == null) 
+        {
             _advices = new Dictionary<string, Advice>();
+            _advices.Add("advice1", delegate()
+            {
+                if (Advice1WasShown || GSApp.TotalCompleteRaces < 3) return false;
+                Advice1WasShown = true;
+                return offer(LocalizatorStrings.advice1Title, LocalizatorStrings.advice1, delegate() { UI.instance.ShowCustomization(); });
+            });
+            _advices.Add("advice2", delegate()
+            {
+                return advice2raceCount >= 3 && !GSApp.HasEverRated
+                    && offer(LocalizatorStrings.advice2Title, LocalizatorStrings.advice2, UI.instance.RateNow);
+            });
+            _advices.Add("advice5", delegate()
+            {
+                return advice5raceCount >= 5 && !GSApp.IsCoolestBikeBought()
+                    && offer(LocalizatorStrings.advice5Title, LocalizatorStrings.advice5, delegate() { UI.instance.ShowBikeCustomization(); });
+            });
+            _advices.Add("advice7", delegate()
+            {
+                // Offered from the second launch after the first check.
+                Advice7Launch = GSApp.LaunchCount;
+                if (Advice7WasShown || GSApp.LaunchCount < Advice7Launch + 2) return false;
+                Advice7WasShown = true;
+                return offer(LocalizatorStrings.advice7Title, LocalizatorStrings.advice7, UI.instance.GetMoreCoins);
+            });
+            _advices.Add("advice8", delegate()
+            {
+                PackageInfo package = ProductInfo.Instance.GetPackage(_packageId);
+                if (Advice8WasShown || package.IsBought) return false;
+                Advice8WasShown = true;
+                return offer(LocalizatorStrings.advice8Title, LocalizatorStrings.advice8, delegate() { UI.instance.UnlockPackage(package); });
+            });
+            _advices.Add("advice10", delegate()
+            {
+                if (Advice10WasShown || GSApp.didUserBuyNorway || currentLevel == null || currentLevel.package.packageID != _norwayId) return false;
+                Advice10WasShown = true;
+                return offer(LocalizatorStrings.advice10Title, LocalizatorStrings.advice10, delegate()
+                {
+                    CmBillingAndroid.Instance.DoBilling(true, false, "001", "CMBillingLevels", "OnBillingResult");
+                });
+            });
+        }
         return _advices;
+    }
+
+    private bool offer(LocalizatorStrings title, LocalizatorStrings description, Action action)
+    {
+        _title.text = Localizator.Get(title);
+        _description.text = Localizator.Get(description);
+        _action = action;
+        return true;
     }
 
     public bool Check()

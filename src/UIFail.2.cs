@@ -1,36 +1,16 @@
 using System.Collections;
 using UnityEngine;
 
-public class UIFail : MonoBehaviour
+public partial class UIFail : MonoBehaviour
 {
-    public UIPanel game;
-
-    public UIPanel menu;
-
-    public UnityEngine.AudioClip music;
-
 	public UnityEngine.AudioClip[] goods;
 
 	public UnityEngine.AudioClip[] bads;
 
     [HideInInspector]
-    public Transform target;
-
-    [HideInInspector]
     public GSRideController controller;
 
 	public UILabel title;
-
-	protected void Activate()
-    {
-        // Clearing checkpoint data makes the next load start from the beginning, not from a
-        // checkpoint.
-        GSRideController.checkpointData = null;
-
-		// Time is set back to normal speed in case the ride slowed or paused it.
-		UnityEngine.Time.timeScale = 1f;
-		Music.PlayMusic(this.music);
-	}
 
     private IEnumerator fade()
     {
@@ -47,17 +27,5 @@ public class UIFail : MonoBehaviour
             time += UnityEngine.Time.deltaTime;
         }
         yield break;
-    }
-
-    private void Exit()
-    {
-        GSRideController.checkpointData = null;
-        UI.instance.LoadMainMenu();
-    }
-
-    private void Restart()
-    {
-        GSRideController.checkpointData = null;
-        UI.instance.ReloadLevel();
     }
 }

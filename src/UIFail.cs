@@ -5,7 +5,7 @@ using UnityEngine;
 /// Screen shown after a crash: plays the crash sound, orbits the camera and chooses between the buy
 /// prompts and the invite prompt.
 /// </summary>
-public class UIFail : MonoBehaviour
+public partial class UIFail : MonoBehaviour
 {
     /// <summary>
     /// Counts fails against the shadow on the current level; it resets when the level name changes.

@@ -28,8 +28,7 @@ public class UIItemView : MonoBehaviour
 		{
 			this.title.text = this.item.title;
 			int num = this.item.price;
-			// Owned items show half price, which is not the same as the full price Sell credits;
-			// for example price 101 shows 50.
+			// Owned items show half price, which is what Sell credits; for example price 101 shows 50.
 			if (this.item.IsBought)
 			{
 				num = this.item.price / 2;
@@ -56,7 +55,7 @@ public class UIItemView : MonoBehaviour
 		{
 			UI.instance.Quest(string.Empty, Localizator.Get(LocalizatorStrings.SellItemRequest), delegate()
 			{
-				GSApp.Moneys += this.item.price;
+				GSApp.Moneys += this.item.BackPrice;
 				this.item.IsBought = false;
 				base.SendMessageUpwards("ItemChanged", SendMessageOptions.DontRequireReceiver);
 			}, false);
@@ -67,8 +66,7 @@ public class UIItemView : MonoBehaviour
 	{
 		if (this.item.CanBuy())
 		{
-			// A balance exactly equal to the price also goes to the buy-more-coins prompt.
-			if (GSApp.Moneys <= this.item.price)
+			if (GSApp.Moneys < this.item.price)
 			{
 				UI.instance.Quest(string.Empty, Localizator.Get(LocalizatorStrings.BuyMoreCoinsRequest), delegate()
 				{
@@ -77,8 +75,7 @@ public class UIItemView : MonoBehaviour
 			}
 			else
 			{
-				// The amount charged is BackPrice, not the displayed price.
-				GSApp.Moneys -= this.item.BackPrice;
+				GSApp.Moneys -= this.item.price;
 				this.item.IsBought = true;
 			}
 			// Parents are notified even when only the prompt was shown.

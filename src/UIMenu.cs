@@ -28,6 +28,7 @@ public class UIMenu : MonoBehaviour
 	protected void Activate()
 	{
 		this.UpdateMoney();
+		StartCoroutine(this.checkButtons());
 	}
 
 	private void CheckNotifications()

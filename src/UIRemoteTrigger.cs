@@ -25,10 +25,11 @@ public class UIRemoteTrigger : MonoBehaviour
 	{
 		while(true)
 		{
-			// Yielding here only skips one frame; the input checks below still run this frame.
+			// While the target is inactive the frame's input is skipped.
 			if(!target.activeInHierarchy)
 			{
 				yield return null;
+				continue;
 			}
 			
 			if (Input.GetMouseButtonUp(0)) 

@@ -21,8 +21,8 @@ public class UIStatistics : MonoBehaviour
 		DuelsWon.text = GSApp.DuelsWon.ToString();
 		DuelsLost.text = GSApp.DuelsLost.ToString();
 		
-		// Hours field wraps at 24, e.g. 90000 seconds shows 01:00:00 since days are dropped.
+		// Hours field counts total hours, e.g. 90000 seconds shows 25:00:00.
 		TimeSpan timeSpan = TimeSpan.FromSeconds(GSApp.PlayingTime);
-		TimePlayed.text = string.Format("{0:00}:{1:00}:{2:00}", timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds);
+		TimePlayed.text = string.Format("{0:00}:{1:00}:{2:00}", (int)timeSpan.TotalHours, timeSpan.Minutes, timeSpan.Seconds);
 	}
 }

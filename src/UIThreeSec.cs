@@ -135,9 +135,7 @@ public class UIThreeSec : MonoBehaviour
 			yield return null;
         }
 		
-        // Final alpha is not multiplied by the default alpha, unlike the values set inside the
-        // loop.
-        glow.alpha = Mathf.Lerp(start, end, 1);
+        glow.alpha = Mathf.Lerp(start * defaulfAlpha, end * defaulfAlpha, 1);
 		glow.transform.localScale = defaultScale * Mathf.Lerp(start, end, 1);
 	}
 }

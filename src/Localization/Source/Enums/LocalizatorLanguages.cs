@@ -1,0 +1,4 @@
+public enum LocalizatorLanguages {
+CH,
+EN,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// When a UIThreeSec tip plays.
+/// </summary>
+public enum ShowCondition
+{
+	Default,
+	facebookTip,
+	moneyTip,
+	fbOnFinish
+}

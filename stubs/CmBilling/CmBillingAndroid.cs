@@ -1,0 +1,44 @@
+// Stand-in for the carrier billing SDK (CmBillingAndroid): no payment is ever made; it answers "failed" unless a test
+// has set that billing index paid.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CmBillingAndroid
+{
+	static readonly CmBillingAndroid instance = new CmBillingAndroid();
+	static readonly HashSet<string> paid = new HashSet<string>();
+
+	public static CmBillingAndroid Instance { get { return instance; } }
+
+	public void InitializeApp() { Console.Out.WriteLine("CmBilling initialized"); }
+
+	/// <summary>Bills an index; answers at once with SendMessage(methodName, "index|code") to the active object of
+	/// that name: code 1 paid, 2 failed.</summary>
+	public void DoBilling(bool useSms, bool isRepeated, string billingIndex, string objectName, string methodName)
+	{
+		Console.Out.WriteLine("DoBilling " + billingIndex);
+		string answer = billingIndex + "|" + (paid.Contains(billingIndex) ? "1" : "2");
+		GameObject target = GameObject.Find(objectName);
+		if (target == null)
+		{
+			Console.Out.WriteLine("CmBilling: no object " + objectName + " for the answer " + answer);
+			return;
+		}
+		Console.Out.WriteLine("CmBilling answer " + answer + " to " + objectName + "." + methodName);
+		target.SendMessage(methodName, answer);
+	}
+
+	/// <summary>True only for an index set paid.</summary>
+	public bool GetActivateFlag(string billingIndex) { return paid.Contains(billingIndex); }
+
+	public bool IsMusicEnabled() { return true; }
+
+	public void ExitWithUI() { Application.Quit(); }
+
+	/// <summary>Stand-in only, for tests: billing that index answers paid from now on.</summary>
+	public void SetPaid(string billingIndex) { paid.Add(billingIndex); }
+
+	/// <summary>Stand-in only: forgets the indices set paid.</summary>
+	public static void Reset() { paid.Clear(); }
+}
