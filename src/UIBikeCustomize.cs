@@ -123,9 +123,10 @@ public class UIBikeCustomize : MonoBehaviour
     
     void OnClose()
     {
-        // Clearing the paint means the next BikeSelected keeps whatever Activate set instead of
+        // Clearing the selection means the next BikeSelected keeps whatever Activate set instead of
         // falling back to a default paint.
         selectedPaint = null;
+        selectedBike = null;
 
         foreach (UIBikeView bikeView in this.GetComponentsInChildren<UIBikeView>())
             GameObject.Destroy(bikeView.gameObject);
