@@ -106,6 +106,8 @@ public static class Scenes
 		source.SetActive(active);
 		rider.SetActive(false);
 		rider.name = "Rider";
+		// The rider's own collider: what a touched trigger receives in OnTriggerEnter.
+		rider.AddComponent(ColliderType());
 		rider.transform.position = start.position;
 		GSRideController controller = rider.AddComponent<GSRideController>();
 		controller.start = start;
