@@ -27,7 +27,6 @@ public class UIPanel : MonoBehaviour
 public class UIGrid : MonoBehaviour
 {
 	public float cellWidth = 200f;
-	public float cellHeight = 200f;
 
 	/// <summary>Orders the active children by name and puts them in a row, cellWidth apart.</summary>
 	public void Reposition()

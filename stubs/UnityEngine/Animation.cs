@@ -9,10 +9,9 @@ namespace UnityEngine
 		float baseTime, baseAt, _speed = 1f;
 		bool playing;
 
-		public string name;
+		internal string name;
 		/// <summary>Clip length in seconds (no clips here: 1 s unless set).</summary>
 		public float length = 1f;
-		public bool enabled { get { return isPlaying; } }
 
 		/// <summary>True while playing and inside the clip; at an end the state stops and rewinds.</summary>
 		public bool isPlaying
@@ -32,12 +31,6 @@ namespace UnityEngine
 		{
 			get { return isPlaying ? baseTime + (Time.time - baseAt) * _speed : baseTime; }
 			set { baseTime = value; baseAt = Time.time; }
-		}
-
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
 		}
 
 		public float speed
@@ -66,7 +59,6 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying { get { return states.Exists(s => s.isPlaying); } }
-		public bool IsPlaying(string name) { return this[name].isPlaying; }
 
 		/// <summary>Plays the first state (the default clip); false when there is none.</summary>
 		public bool Play() { return states.Count > 0 && Play(states[0].name); }
@@ -79,8 +71,5 @@ namespace UnityEngine
 			s.Play();
 			return true;
 		}
-
-		public void Stop() { foreach (AnimationState s in states) s.Stop(); }
-		public void Stop(string name) { this[name].Stop(); }
 	}
 }

@@ -63,7 +63,6 @@ namespace UnityEngine
 			foreach (KeyValuePair<string, AsyncOperation> load in list)
 			{
 				LoadLevel(load.Key);
-				load.Value.progress = 1f;
 				load.Value.isDone = true;
 			}
 		}

@@ -31,7 +31,7 @@ namespace UnityEngine
 		/// <summary>A GameObject outside the scene: its components get no engine messages, Find and LoadLevel skip it.</summary>
 		public static GameObject NewPrefab(string name) { return new GameObject(name, true); }
 
-		/// <summary>One frame: pending loads and Starts, FixedUpdate, Update, coroutines and invokes, LateUpdate,
+		/// <summary>One frame: pending loads and Starts, FixedUpdate (per fixedDeltaTime of scaled time), Update, coroutines and invokes, LateUpdate,
 		/// end-of-frame coroutines, deferred destroys.</summary>
 		public static void Step()
 		{
@@ -39,8 +39,10 @@ namespace UnityEngine
 			Input.BeginFrame();
 			Application.FinishLoads();
 			RunStarts();
-			if (Time.timeScale > 0)
+			Time.fixedAcc += Time.deltaTime;
+			while (Time.fixedAcc >= Time.fixedDeltaTime - 1e-6)
 			{
+				Time.fixedAcc -= Time.fixedDeltaTime;
 				Time.inFixedUpdate = true;
 				CallAll("FixedUpdate");
 				Time.inFixedUpdate = false;
@@ -77,6 +79,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			Screen.Reset();
+			AudioListener.volume = 1f;
 			PlayerPrefs.Reset();
 			global::Messenger.Reset();
 			global::CmBillingAndroid.Reset();
@@ -158,7 +161,7 @@ namespace UnityEngine
 					if (c is MonoBehaviour mb) Disable(mb);
 		}
 
-		static void Descend(GameObject go, List<GameObject> list)
+		internal static void Descend(GameObject go, List<GameObject> list)
 		{
 			list.Add(go);
 			foreach (Transform child in go.transform.children) Descend(child.gameObject, list);
@@ -430,7 +433,7 @@ namespace UnityEngine
 	/// <summary>Simulated time: only the engine loop advances it, 1/30 s of real time a frame, scaled by timeScale.</summary>
 	public static class Time
 	{
-		internal static double now, real;
+		internal static double now, real, fixedAcc;
 		internal static bool inFixedUpdate;
 		static float delta;
 
@@ -453,7 +456,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			now = real = 0;
+			now = real = fixedAcc = 0;
 			delta = 0;
 			inFixedUpdate = false;
 			frameCount = 0;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: enums KeyCode, TouchPhase, DeviceOrientation, ScreenOrientation, SendMessageOptions.
+// Stand-in for the Unity engine: enums KeyCode, DeviceOrientation, ScreenOrientation, SendMessageOptions.
 namespace UnityEngine
 {
 	public enum KeyCode
@@ -9,8 +9,6 @@ namespace UnityEngine
 		Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow, Home = 278, End, PageUp, PageDown,
 		Menu = 319, Mouse0 = 323, Mouse1, Mouse2
 	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 

@@ -28,7 +28,6 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; } = "Untagged";
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public bool activeSelf { get { return activeRaw; } }
 
@@ -98,12 +97,6 @@ namespace UnityEngine
 			return result;
 		}
 
-		public T GetComponentInChildren<T>()
-		{
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : default(T);
-		}
-
 		void Collect(Type type, bool includeInactive, List<Component> list)
 		{
 			if (!includeInactive && !activeInHierarchy) return;
@@ -129,14 +122,8 @@ namespace UnityEngine
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{
 			var targets = new List<GameObject>();
-			Descend(this, targets);
+			Engine.Descend(this, targets);
 			Engine.Send(targets, methodName, parameter, options);
-		}
-
-		static void Descend(GameObject go, List<GameObject> into)
-		{
-			into.Add(go);
-			foreach (Transform child in go.transform.children) Descend(child.gameObject, into);
 		}
 
 		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }

@@ -17,14 +17,12 @@ namespace UnityEngine
 		public static void ReleaseMouseButton(int button) { upNext.Add(button); }
 
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetMouseButtonUp(int button) { return up.Contains(button); }
 
 		public static Vector3 mousePosition { get; set; }
 		public static Touch[] touches { get { return _touches; } set { _touches = value ?? new Touch[0]; } }
 		public static int touchCount { get { return _touches.Length; } }
 		public static DeviceOrientation deviceOrientation { get; set; }
-		public static Vector3 acceleration { get; set; }
 
 		internal static void BeginFrame()
 		{
@@ -49,7 +47,6 @@ namespace UnityEngine
 			_touches = new Touch[0];
 			mousePosition = default(Vector3);
 			deviceOrientation = DeviceOrientation.Unknown;
-			acceleration = default(Vector3);
 		}
 	}
 

@@ -150,9 +150,9 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly) continue;
-					bool serialized = (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(SerializeField), true))
-						&& IsSerializable(f.FieldType);
-					if (serialized || stub) list.Add(new Field { info = f, serialized = serialized });
+					bool kept = (f.Attributes & FieldAttributes.NotSerialized) == 0;
+					bool serialized = (f.IsPublic && kept || f.IsDefined(typeof(SerializeField), true)) && IsSerializable(f.FieldType);
+					if (serialized || stub && kept) list.Add(new Field { info = f, serialized = serialized });
 				}
 			}
 			return cache[type] = list.ToArray();

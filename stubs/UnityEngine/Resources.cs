@@ -53,7 +53,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Nothing to unload here.</summary>
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 
 		internal static void Clear()
 		{
@@ -157,7 +157,7 @@ namespace UnityEngine
 				return go;
 			}
 
-			/// <summary>Sets the members named in the JSON object: fields (public or [SerializeField]) or settable properties.</summary>
+			/// <summary>Sets the fields (public or [SerializeField]) named in the JSON object.</summary>
 			public void Fill(object target, JsonElement obj)
 			{
 				foreach (JsonProperty p in obj.EnumerateObject())
@@ -184,10 +184,8 @@ namespace UnityEngine
 						return v => f.SetValue(target, v);
 					}
 				}
-				PropertyInfo prop = target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public);
-				type = prop != null ? prop.PropertyType : null;
-				if (prop == null || !prop.CanWrite) return null;
-				return v => prop.SetValue(target, v);
+				type = null;
+				return null;
 			}
 
 			/// <summary>The JSON value converted to the type; a path to a prefab part is null now and set later by 'later'.</summary>

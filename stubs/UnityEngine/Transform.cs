@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: Transform (hierarchy, local and world position, rotation and scale).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Transform _parent;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -64,11 +63,8 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
-		/// <summary>The children in order (a snapshot, so the loop may change them).</summary>
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-
 		/// <summary>The child of that name, or at that "/"-path below this transform (inactive ones too).</summary>
-		public Transform Find(string name)
+		internal Transform Find(string name)
 		{
 			Transform t = this;
 			foreach (string part in name.Split('/'))
@@ -92,7 +88,7 @@ namespace UnityEngine
 			set { localRotation = _parent is null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return _parent is null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
 		}
@@ -101,13 +97,13 @@ namespace UnityEngine
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
-		public Vector3 TransformPoint(Vector3 point)
+		internal Vector3 TransformPoint(Vector3 point)
 		{
 			point = localPosition + localRotation * Vector3.Scale(localScale, point);
 			return _parent is null ? point : _parent.TransformPoint(point);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 point)
+		internal Vector3 InverseTransformPoint(Vector3 point)
 		{
 			if (_parent is not null) point = _parent.InverseTransformPoint(point);
 			return Divide(Quaternion.Inverse(localRotation) * (point - localPosition), localScale);
