@@ -98,13 +98,7 @@ public static class Scenes
 		Track("Death", "Death", 50, -10);
 		Transform finish = Track("Finish", "Finish", 100, 0);
 
-		// The copy is made inactive, so the rider wakes up once, wired to the track.
-		GameObject source = GSApp.GetBikeSource().gameObject;
-		bool active = source.activeSelf;
-		source.SetActive(false);
-		GameObject rider = (GameObject)Object.Instantiate(source);
-		source.SetActive(active);
-		rider.SetActive(false);
+		GameObject rider = (GameObject)Object.Instantiate(GSApp.GetBikeSource().gameObject);
 		rider.name = "Rider";
 		// The rider's own collider: what a touched trigger receives in OnTriggerEnter.
 		rider.AddComponent(ColliderType());
@@ -114,7 +108,6 @@ public static class Scenes
 		controller.finish = finish;
 		controller.checkpoints = checkpoints;
 		Roots.Add(rider);
-		rider.SetActive(true);
 	}
 
 	/// <summary>Adds a new active scene object NAME with a component of the type named TYPE, filled as the scene's are.</summary>
