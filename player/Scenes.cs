@@ -101,7 +101,7 @@ public static class Scenes
 		GameObject rider = (GameObject)Object.Instantiate(GSApp.GetBikeSource().gameObject);
 		rider.name = "Rider";
 		// The rider's own collider: what a touched trigger receives in OnTriggerEnter.
-		rider.AddComponent(ColliderType());
+		rider.AddComponent(typeof(Collider));
 		rider.transform.position = start.position;
 		GSRideController controller = rider.AddComponent<GSRideController>();
 		controller.start = start;
@@ -209,17 +209,12 @@ public static class Scenes
 
 	static Transform Track(string name, string tag, float z, float y)
 	{
-		GameObject obj = New(name, null, ColliderType());
+		GameObject obj = New(name, null, typeof(Collider));
 		obj.tag = tag;
 		obj.GetComponent<Collider>().isTrigger = true;
 		obj.transform.position = new Vector3(0, y, z);
 		Activate(obj);
 		return obj.transform;
-	}
-
-	static Type ColliderType()
-	{
-		return typeof(Collider).IsAbstract ? FindType("BoxCollider") : typeof(Collider);
 	}
 
 	/// <summary>A new active root object with these components, filled.</summary>
@@ -328,19 +323,10 @@ public static class Scenes
 		if (type == typeof(Transform))
 			result = obj.transform;
 		else if (type != typeof(GameObject))
-			result = obj.GetComponent(type) ?? obj.AddComponent(Concrete(type));
+			result = obj.GetComponent(type) ?? obj.AddComponent(type);
 		foreach (Component c in obj.GetComponents<Component>())
 			Fill(c, depth + 1);
 		return type == typeof(GameObject) ? (object)obj : result;
-	}
-
-	static Type Concrete(Type type)
-	{
-		if (!type.IsAbstract)
-			return type;
-		if (type.IsAssignableFrom(typeof(UISprite)))
-			return typeof(UISprite);
-		return type.Assembly.GetTypes().First(t => !t.IsAbstract && type.IsAssignableFrom(t));
 	}
 
 	static Dictionary<string, GameObject> LiveScreens()

@@ -244,7 +244,7 @@ public class GSRideController : MonoBehaviour
 		{
 			// Read before Report, which stores this run's time.
 			bool best = !level.HasShadow || level.BestTime == 0f || distanceTime < level.BestTime;
-			if (GSApp.isPlayingAgainstShadow && shadow.Count > 0)
+			if (shadow.Count > 0)
 			{
 				GSApp.Duels++;
 				if (distanceTime < shadow[shadow.Count - 1].x)
