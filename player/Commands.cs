@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>
@@ -72,11 +73,36 @@ public class Commands
 				t.position = new Vector3(t.position.x, t.position.y, z);
 				break;
 			case "add":
-				string type = Last(ref args);
-				Scenes.Add(args, type);
+				// PATH TYPE, then FIELD=VALUE pairs (a value may hold spaces).
+				Match add = Regex.Match(args, @"^(.+?)\s+([^\s=]+)(?:\s+(\w+=.*))?$");
+				if (!add.Success)
+					throw new ArgumentException("missing argument");
+				string fields = add.Groups[3].Value;
+				Scenes.Add(add.Groups[1].Value, add.Groups[2].Value, fields.Length == 0 ? new string[0] : Regex.Split(fields, @"\s+(?=\w+=)"));
 				break;
 			case "show":
 				Show();
+				break;
+			case "background":
+				Engine.SendAll("OnApplicationPause", true);
+				Engine.Step();
+				Engine.SendAll("OnApplicationPause", false);
+				break;
+			case "click":
+				Input.ReleaseMouseButton(0);
+				Engine.Step();
+				break;
+			case "drag":
+				Input.touches = new[] { new Touch { deltaPosition = new Vector2(Number(args), 0) } };
+				Engine.Step();
+				Input.touches = null;
+				break;
+			case "tilt":
+				Input.acceleration = new Vector3(Number(args), Input.acceleration.y, Input.acceleration.z);
+				break;
+			case "where":
+				Transform at = Need(args).transform;
+				Console.WriteLine(args + ": position " + Format(at.position) + ", rotation " + Format(at.rotation.eulerAngles));
 				break;
 			default:
 				throw new ArgumentException("unknown command '" + command + "'");
@@ -206,6 +232,18 @@ public class Commands
 		string last = args.Substring(space + 1);
 		args = args.Substring(0, space).Trim();
 		return last;
+	}
+
+	static string Format(Vector3 v)
+	{
+		return string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00}, {2:0.00})", v.x, v.y, v.z);
+	}
+
+	/// <summary>The active object at the path, else the screen of that name (shown or not).</summary>
+	public static GameObject FindOrScreen(string path)
+	{
+		UIPanel screen = Panels().FirstOrDefault(p => p.name == path);
+		return Find(path) ?? (screen ? screen.gameObject : null);
 	}
 
 	static float Number(string text)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -110,14 +111,69 @@ public static class Scenes
 		Roots.Add(rider);
 	}
 
-	/// <summary>Adds a new active scene object NAME with a component of the type named TYPE, filled as the scene's are.</summary>
-	public static Component Add(string name, string typeName)
+	/// <summary>
+	/// Adds a component of the type named TYPE, its fields set from "FIELD=VALUE" as the inspector
+	/// would, then filled as the scene's are: onto the object or screen at the path when there is one,
+	/// else on a new active object NAME (under the object at PARENT for "PARENT/NAME").
+	/// </summary>
+	public static Component Add(string path, string typeName, params string[] fields)
 	{
 		Type type = FindType(typeName);
 		if (type == null || !typeof(Component).IsAssignableFrom(type))
 			throw new ArgumentException("no component type " + typeName);
-		GameObject obj = Root(name, type);
-		return obj.GetComponent(type);
+		Dictionary<FieldInfo, object> values = fields.Select(f => Value(type, f)).ToDictionary(v => v.Key, v => v.Value);
+		GameObject obj = Commands.FindOrScreen(path);
+		bool made = !obj;
+		if (made)
+		{
+			int slash = path.LastIndexOf('/');
+			obj = new GameObject(path.Substring(slash + 1));
+			obj.SetActive(false);
+			if (slash >= 0)
+			{
+				GameObject parent = Commands.FindOrScreen(path.Substring(0, slash));
+				if (!parent)
+					throw new ArgumentException("no object '" + path.Substring(0, slash) + "'");
+				obj.transform.parent = parent.transform;
+			}
+			else
+				Roots.Add(obj);
+		}
+		Component component = obj.AddComponent(type);
+		foreach (KeyValuePair<FieldInfo, object> value in values)
+			value.Key.SetValue(component, value.Value);
+		Fill(component);
+		if (made)
+			obj.SetActive(true);
+		return component;
+	}
+
+	/// <summary>
+	/// The serialized field and value of "FIELD=VALUE": text, a number, bool or enum, else the object
+	/// or screen at that path, else the asset at that Resources path.
+	/// </summary>
+	static KeyValuePair<FieldInfo, object> Value(Type componentType, string assignment)
+	{
+		int eq = assignment.IndexOf('=');
+		string name = assignment.Substring(0, eq), text = assignment.Substring(eq + 1);
+		FieldInfo f = SerializedFields(componentType).FirstOrDefault(x => x.Name == name);
+		if (f == null)
+			throw new ArgumentException(componentType.Name + " has no field " + name);
+		Type type = f.FieldType;
+		object value;
+		if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+		{
+			GameObject obj = Commands.FindOrScreen(text);
+			Object found = !obj ? Resources.Load(text, type) : type == typeof(GameObject) ? obj : (Object)obj.GetComponent(type);
+			if (!found)
+				throw new ArgumentException("no " + type.Name + " at '" + text + "'");
+			value = found;
+		}
+		else if (type.IsEnum)
+			value = Enum.Parse(type, text, true);
+		else
+			value = Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+		return new KeyValuePair<FieldInfo, object>(f, value);
 	}
 
 	/// <summary>A component type by name: the game's, NGUI's or UnityEngine's.</summary>
@@ -183,6 +239,9 @@ public static class Scenes
 				button.SpriteNameFalse = "off";
 				Fill(button);
 			}
+
+			// The HUD's progress bar runs along x from its start to its finish.
+			building["game"].GetComponent<UIGame>().progress.finish.localPosition = new Vector3(200, 0, 0);
 
 			// The advice offers the second package's unlock, and the 001 activation on the first package.
 			UIAdvice advice = building["advice"].GetComponent<UIAdvice>();
@@ -315,6 +374,9 @@ public static class Scenes
 		{
 			obj = new GameObject(name);
 			obj.transform.parent = owner.transform;
+			// A view's lock overlay starts hidden; the view shows it for a locked item.
+			if (name == "Locked")
+				obj.SetActive(false);
 		}
 		Type extra;
 		if (extras.TryGetValue(owner.GetType().Name + "." + name, out extra))

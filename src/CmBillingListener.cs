@@ -9,29 +9,56 @@ public class CmBillingListener : MonoBehaviour
 {
 	public void OnBillingResult(string result)
 	{
-		string[] parts = (result ?? string.Empty).Split('|');
+		string[] parts = result.Split('|');
 		string billingIndex = parts[0].Trim();
 		string code = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+		GSInappItem item = FindItem(billingIndex);
 		if (code != "1")
 		{
 			Debug.Log("Billing " + billingIndex + " failed, code " + code);
-			return;
 		}
-
-		GSInappItem item = FindItem(billingIndex);
-		if (item == null)
+		else if (item == null)
 		{
 			Debug.LogError("Billing " + billingIndex + ": no such item");
 			return;
 		}
-
-		Debug.Log("Billing " + billingIndex + " paid");
-		item.IsBought = true;
-		if (billingIndex == "001")
+		else
 		{
-			GSApp.didUserBuyNorway = true;
+			Debug.Log("Billing " + billingIndex + " paid");
+			item.IsBought = true;
+			if (billingIndex == "001")
+			{
+				GSApp.didUserBuyNorway = true;
+			}
+			GSApp.Moneys += item.amount;
 		}
-		GSApp.Moneys += item.amount;
+
+		// The unlock screen hears the answers for what it sells.
+		if (SoldByUnlockScreen(item))
+		{
+			if (code == "1")
+				UI.instance.unlockPanel.InAppComplete();
+			else
+				UI.instance.unlockPanel.InAppError(code);
+		}
+	}
+
+	/// <summary>
+	/// A package's unlock, the unlock of all packages or its special offer.
+	/// </summary>
+	private static bool SoldByUnlockScreen(GSInappItem item)
+	{
+		ProductInfo info = ProductInfo.Instance;
+		if (item == null)
+			return false;
+		if (item == info.unlockAllPacks || item == info.unlockAllPacksSpecialOffer)
+			return true;
+		foreach (PackageInfo p in info.packages)
+		{
+			if (p.unlock == item)
+				return true;
+		}
+		return false;
 	}
 
 	/// <summary>

@@ -30,14 +30,11 @@ public static class GSApp
 	}
 
 	/// <summary>
-	/// Takes the coins when there are enough; returns whether it did.
+	/// Takes the coins; callers ask HaveEnoughMoney first.
 	/// </summary>
-	public static bool Buy(int price)
+	public static void Buy(int price)
 	{
-		if (!HaveEnoughMoney(price))
-			return false;
 		Moneys -= price;
-		return true;
 	}
 
 	/// <summary>

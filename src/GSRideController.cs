@@ -126,8 +126,9 @@ public class GSRideController : MonoBehaviour
 			jumpHeld = false;
 			return;
 		}
-		// Tilting right pitches the nose down, left leans back.
-		float tilt = (input.IsTiltRightPressed() ? 1f : 0f) - (input.IsTiltLeftPressed() ? 1f : 0f);
+		// Tilting right pitches the nose down, left leans back; with tilt control the device's tilt (-1..1) does it.
+		float tilt = UserPrefs.Get(UserPrefs.Options.Accelerometer) ? Input.acceleration.x
+			: (input.IsTiltRightPressed() ? 1f : 0f) - (input.IsTiltLeftPressed() ? 1f : 0f);
 		if (tilt != 0f)
 		{
 			body.AddTorque(_transform.right * (tilt * power), ForceMode.Acceleration);

@@ -40,6 +40,6 @@ public class GSUnlock
 
 	public string GetDescription()
 	{
-		return string.Format(Localizator.Get("UnlockRequirement"), scores);
+		return string.Format(Localizator.Get(LocalizatorStrings.UnlockRequirement), scores);
 	}
 }

@@ -101,7 +101,7 @@ public class UIAdvice : MonoBehaviour
             });
             _advices.Add("advice10", delegate()
             {
-                if (Advice10WasShown || GSApp.didUserBuyNorway || currentLevel == null || currentLevel.package.packageID != _norwayId) return false;
+                if (Advice10WasShown || GSApp.didUserBuyNorway || currentLevel.package.packageID != _norwayId) return false;
                 Advice10WasShown = true;
                 return offer(LocalizatorStrings.advice10Title, LocalizatorStrings.advice10, delegate()
                 {

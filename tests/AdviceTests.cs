@@ -14,10 +14,10 @@ public class AdviceTests : GameTest
 		Assert.Contains(T(LocalizatorStrings.advice8Title), a);
 		Assert.Contains(T(LocalizatorStrings.advice8), a);
 		Assert.Contains("unlockPanel\n", Show("tap advice DoAction"));
-		ProductInfo.Instance.GetLevel("Norway1").package.unlock.IsBought = true;
 		Ride();
 		Assert.Contains(T(LocalizatorStrings.advice10Title), Show("touch Finish", "tap finish Next"));
-		Assert.Contains("DoBilling 001", Run("tap advice DoAction"));
+		CmBillingAndroid.Instance.SetPaid("001");
+		Assert.Contains("answer 001|1", Run("tap advice DoAction"));
 		Run("tap advice Cancel", "wait 1");
 		Assert.Equal("Norway2", Application.loadedLevelName);
 	}
@@ -31,7 +31,7 @@ public class AdviceTests : GameTest
 		System.Func<string> next = () => { a.needToShow = false; a.Check(); return title.text; };
 		a.currentLevel = ProductInfo.Instance.GetLevel("Norway1");
 		GSApp.HasEverRated = true;
-		GSApp.didUserBuyNorway = true;
+		PlayerPrefs.SetInt("Advice10WasShown", 1);
 		GSApp.TotalCompleteRaces = 11;
 		PlayerPrefs.SetInt("Bike3Purchased", 1);
 		PlayerPrefs.SetInt("Advice1WasShown", 1);
@@ -46,16 +46,19 @@ public class AdviceTests : GameTest
 		Assert.Equal(T(LocalizatorStrings.advice1Title), next());
 		PlayerPrefs.DeleteKey("Advice8WasShown");
 		Assert.Equal(T(LocalizatorStrings.advice8Title), next());
-		GSApp.didUserBuyNorway = false;
+		PlayerPrefs.DeleteKey("Advice10WasShown");
 		LevelInfo norway = a.currentLevel;
 		a.currentLevel = ProductInfo.Instance.GetLevel("Desert1");
 		Assert.Equal("", next());
 		a.currentLevel = norway;
-		Assert.Equal(T(LocalizatorStrings.advice10Title), next());
+		// Advice 10 offers the 001 activation: not once it is paid.
+		CmBillingAndroid.Instance.SetPaid("001");
+		Run("tap menu Play");
+		Assert.Equal("", next());
 		GSApp.LaunchCount += 2;
 		Assert.Equal(T(LocalizatorStrings.advice7Title), next());
 		Assert.Equal("", next());
-		foreach (int n in new[] { 1, 7, 8, 10 })
+		foreach (int n in new[] { 1, 7, 8 })
 			Assert.Equal(1, PlayerPrefs.GetInt("Advice" + n + "WasShown"));
 	}
 }

@@ -48,6 +48,7 @@ public class DialogTests : GameTest
 			Assert.Equal(File.ReadAllText(Path.Combine(src, enums + f)), File.ReadAllText(Path.Combine(dir, enums + f)));
 
 		Assert.Equal("挪威", Localizator.Get("Norway"));
+		Assert.Throws<KeyNotFoundException>(() => Localizator.Get("NoSuchKey"));
 		GameObject obj = new GameObject("l");
 		obj.SetActive(false);
 		UILabel label = obj.AddComponent<UILabel>();

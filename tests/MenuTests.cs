@@ -15,6 +15,7 @@ public class MenuTests : GameTest
 		Assert.Contains("DoBilling 001", Run("tap menu Play"));
 		Assert.NotNull(Commands.Find("defaultControlChoice"));
 		CmBillingAndroid.Instance.SetPaid("001");
+		Assert.Contains("answer 001|1", Run("open menu", "tap menu Play"));
 		Assert.DoesNotContain("DoBilling", Run("open menu", "tap menu Play"));
 		Run("open menu");
 		Assert.Contains("Quit", Run("tap menu ShowExitDialog"));

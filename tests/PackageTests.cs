@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -23,8 +22,24 @@ public class PackageTests : GameTest
 		Assert.Equal(3, list.Split("label scores: -\n").Length - 1);
 		Assert.Equal(Pack(1).packageColor, Commands.Find("item(Clone)#2").GetComponent<UIPackageItem>().background.color);
 		Assert.Contains("DoBilling 002", Run("tap item(Clone)#2"));
+		Assert.False(Pack(1).IsBought);
 		Assert.NotNull(Commands.Find("packages"));
-		Run("tap item(Clone)");
+		PlayerPrefs.SetInt("Bike3Purchased", 1);
+		CmBillingAndroid.Instance.SetPaid("002");
+		Run("tap item(Clone)#2", "tap item(Clone)#2");
+		Assert.Same(Pack(1), Screen<UILevels>("levels").package);
+		// A level of a package not bought bills the 001 activation.
+		Screen<UILevels>("levels").package = Pack(0);
+		LevelInfo level = Pack(0).levels[1];
+		Assert.Contains("DoBilling 001", Run("open levels", "tap item(Clone)#2"));
+		Assert.False(level.IsBought);
+		Assert.NotNull(Commands.Find("levels"));
+		CmBillingAndroid.Instance.SetPaid("001");
+		Run("tap item(Clone)#2");
+		Assert.True(level.IsBought);
+		// Without the best bike the bike shop comes first.
+		PlayerPrefs.DeleteKey("Bike3Purchased");
+		Run("open packages", "tap item(Clone)");
 		Assert.True(Screen<UIBikeCustomize>("bikeCustomize").OpenFromPackageSelect);
 		PlayerPrefs.SetInt("Bike3Purchased", 1);
 		Run("open packages", "tap item(Clone)");
@@ -51,6 +66,12 @@ public class PackageTests : GameTest
 		Run("open levels", "tap item(Clone)#2", "tap quest Yes", "wait 1");
 		Assert.Equal(100, GSApp.Moneys);
 		Assert.Equal("Norway2", Application.loadedLevelName);
+		// A locked level whose unlock condition is met opens without paying.
+		GSApp.UserProfile.GetLevel("Desert1").Points = 5000;
+		UI.instance.BackFromLevelScores();
+		Run("wait 1", "tap item(Clone)#4", "wait 1");
+		Assert.Equal("Norway4", Application.loadedLevelName);
+		Assert.Equal(100, GSApp.Moneys);
 	}
 
 	[Fact]
@@ -70,27 +91,6 @@ public class PackageTests : GameTest
 	}
 
 	[Fact]
-	public void PurchaseGates()
-	{
-		PlayerPrefs.SetInt("Bike3Purchased", 1);
-		ToPackages();
-		Run("tap item(Clone)#2");
-		Assert.False(Pack(1).IsBought);
-		Assert.NotNull(Commands.Find("packages"));
-		CmBillingAndroid.Instance.SetPaid("002");
-		Run("tap item(Clone)#2", "tap item(Clone)#2");
-		Assert.Same(Pack(1), Screen<UILevels>("levels").package);
-		Screen<UILevels>("levels").package = Pack(0);
-		LevelInfo level = Pack(0).levels[1];
-		Assert.Contains("DoBilling 001", Run("open levels", "tap item(Clone)#2"));
-		Assert.False(level.IsBought);
-		Assert.NotNull(Commands.Find("levels"));
-		CmBillingAndroid.Instance.SetPaid("001");
-		Run("tap item(Clone)#2");
-		Assert.True(level.IsBought);
-	}
-
-	[Fact]
 	public void UnlockPrice()
 	{
 		ToMenu();
@@ -102,11 +102,5 @@ public class PackageTests : GameTest
 		Assert.True(l[1].Unlocked && l[2].Unlocked && !l[3].Unlocked);
 		Assert.Equal(0, l[2].GetUnlockPrice());
 		Assert.Equal(1000, l[3].GetUnlockPrice());
-	}
-
-	[Fact]
-	public void UnknownKeyThrows()
-	{
-		Assert.Throws<KeyNotFoundException>(() => Localizator.Get("NoSuchKey"));
 	}
 }

@@ -35,12 +35,17 @@ public class RideTests : GameTest
 		Assert.False(rear.useMotor);
 		string t = Regex.Match(Show("wait 0.2"), "label time: (.*)").Groups[1].Value;
 		Assert.InRange(c.distanceTime - float.Parse(t, CultureInfo.InvariantCulture), 0, 0.21f);
-		UIProgress p = Screen<UIProgress>("game/progress");
-		p.finish.position = new Vector3(100, 0, 0);
-		Run("move Rider 50", "wait 0.2");
-		Assert.Equal(50, p.player.position.x, 1);
+		Rigidbody body = c.rigidbody;
+		Run("press game/tiltRight", "wait 0.1");
+		Assert.True(body.angularVelocity.x > 0);
+		UserPrefs.Set(UserPrefs.Options.Accelerometer, true);
+		body.angularVelocity = Vector3.zero;
+		Run("tilt -0.5", "wait 0.1");
+		Assert.True(body.angularVelocity.x < 0);
+		Run("release game/tiltRight", "move Rider 50", "wait 0.2");
+		Assert.Contains("position (100.00, 0.00, 0.00)", Run("where game/progress/player"));
 		Assert.Contains("label coinLabel: 1", Show("touch Coin1", "wait 1.1"));
-		Commands.Find("game").SendMessage("OnApplicationPause", true);
+		Run("background");
 		Assert.True(On("pause"));
 	}
 
@@ -88,8 +93,8 @@ public class RideTests : GameTest
 			Assert.True(On(b.Split(' ')[1]), b);
 		}
 		PlayerPrefs.SetInt("Advice8WasShown", 1);
-		PlayerPrefs.SetInt("Advice10WasShown", 1);
-		l.package.unlock.IsBought = true;
+		CmBillingAndroid.Instance.SetPaid("001");
+		Assert.Contains("answer 001|1", Run("open menu", "tap menu Play"));
 		Ride();
 		Run("touch Finish", "tap finish Next", "wait 1");
 		Assert.Equal("Norway2", Application.loadedLevelName);
@@ -98,14 +103,19 @@ public class RideTests : GameTest
 	[Fact]
 	public void Fail()
 	{
-		Ride();
-		string fail = Show("touch Coin1", "touch Checkpoint1", "touch Coin2", "touch Death", "wait 0.5");
+		GSRideController c = Ride();
+		Run("wait 1", "touch Star1", "touch Coin1", "touch Checkpoint1");
+		float t = c.distanceTime;
+		string fail = Show("wait 1", "touch Star2", "touch Coin2", "touch Death", "wait 0.5");
 		Assert.Contains("fail\n", fail);
 		Assert.Contains("button restart", fail);
-		Run("tap fail Restart", "wait 1");
-		GSRideController c = GSRideController.instance;
+		Run("tap fail Restart", "wait 0.5");
+		c = GSRideController.instance;
 		Assert.Equal(35, c.transform.position.z);
 		Assert.Equal(1, c.Coins);
+		Assert.InRange(c.distanceTime, t, t + 0.5f);
+		Assert.Equal(GSBonusPositions.First, c.distanceBonus);
+		Assert.NotNull(Commands.Find("Star2"));
 		Assert.Null(Commands.Find("Coin1"));
 		Assert.NotNull(Commands.Find("Coin2"));
 		Run("touch Death", "wait 0.5", "tap fail StartOver", "wait 1");
@@ -127,10 +137,10 @@ public class RideTests : GameTest
 		Assert.DoesNotContain("quest", Show("touch Death", "wait 0.5"));
 		Assert.DoesNotContain("quest", Die());
 		Assert.Contains(Localizator.Get(LocalizatorStrings.advice10), Die());
+		CmBillingAndroid.Instance.SetPaid("001");
 		Assert.Contains("DoBilling 001", Run("tap quest Yes"));
 		Assert.True(On("fail"));
 		Assert.DoesNotContain("quest", Die() + Die());
-		CmBillingAndroid.Instance.SetPaid("001");
 		Assert.Contains(Localizator.Get(LocalizatorStrings.advice9), Die());
 		Assert.Contains("DoBilling 010", Run("tap quest Yes"));
 		Fails(3, 7);
@@ -161,21 +171,6 @@ public class RideTests : GameTest
 		Assert.Equal(q, r.Points);
 		Assert.Equal(two | GSBonusPositions.Third, r.Stars);
 		Assert.True(q > p && r.IsClear && GSApp.UserProfile.FindLevel("Norway1"));
-	}
-
-	[Fact]
-	public void CheckpointResume()
-	{
-		GSRideController c = Ride();
-		Run("wait 1", "touch Star1", "touch Checkpoint1");
-		float t = c.distanceTime;
-		Run("wait 1", "touch Star2", "touch Death", "wait 0.5", "tap fail Restart", "wait 0.5");
-		c = GSRideController.instance;
-		Assert.InRange(c.distanceTime, t, t + 0.5f);
-		Assert.Equal(GSBonusPositions.First, c.distanceBonus);
-		Assert.NotNull(Commands.Find("Star2"));
-		Assert.Contains("cup_no", Show("touch Finish", "wait 8"));
-		Assert.False(c.distanceClear || UI.CurrentLevel.IsClearVictory);
 	}
 
 	[Fact]

@@ -1,18 +1,15 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class SceneHelperTests : GameTest
 {
-	static UIPanel Panel(string name) { return UI.instance.panels.First(p => p.name == name); }
-
 	static T Add<T>(string name) where T : Component { return (T)Scenes.Add(name, typeof(T).Name); }
 
 	[Fact]
 	public void Buttons()
 	{
 		ToMenu();
-		Add<UIShortcut>("back").gameObject.AddComponent<UIPanelButton>().target = Panel("options");
+		Run("add back UIShortcut", "add back UIPanelButton target=options");
 		Assert.DoesNotContain("options\n", Show("key Space"));
 		Assert.Contains("options\n", Show("key Escape"));
 		UIButtonTrigger t = Add<UIButtonTrigger>("b");
@@ -27,18 +24,12 @@ public class SceneHelperTests : GameTest
 	public void RemoteTrigger()
 	{
 		ToMenu();
-		UIPanelButton b = Add<UIPanelButton>("t");
-		b.target = Panel("options");
-		UIRemoteTrigger r = Add<UIRemoteTrigger>("r");
-		r.cam = Camera.main;
-		r.fireMethod = "OnClick";
-		r.target = b.gameObject;
-		b.gameObject.SetActive(false);
-		Input.touches = new Touch[1];
-		string o = Run("wait 0.2");
-		Assert.DoesNotContain("no receiver", o);
-		b.gameObject.SetActive(true);
-		Assert.Contains("options\n", Show("wait 0.1"));
+		Run("add t UIPanelButton target=options", "add r UIRemoteTrigger target=t fireMethod=OnClick cam=Main Camera");
+		GameObject t = Commands.Find("t");
+		t.SetActive(false);
+		Assert.DoesNotContain("no receiver", Run("click", "click"));
+		t.SetActive(true);
+		Assert.Contains("options\n", Show("click"));
 	}
 
 	[Fact]
@@ -109,27 +100,15 @@ public class SceneHelperTests : GameTest
 	public void CameraMoves()
 	{
 		ToMenu();
-		GameObject o = Panel("options").gameObject, s = Panel("statistics").gameObject;
-		UIFrame f = o.AddComponent<UIFrame>(), g = s.AddComponent<UIFrame>();
-		Scenes.Fill(f);
-		Scenes.Fill(g);
-		f.cameraPos.position = new Vector3(1, 2, 3);
-		f.duration = 0.5f;
-		g.cameraPos.position = new Vector3(-1, 0, 0);
-		UICameraRotator r = o.AddComponent<UICameraRotator>();
-		Scenes.Fill(r);
-		r.ReturnTime = 0.3f;
+		Run("add near UIFrame", "move near 3", "add far UIFrame", "move far -1");
+		Run("add options UIFrame duration=0.5 cameraPos=near", "add options UICameraRotator ReturnTime=0.3", "add statistics UIFrame cameraPos=far");
 		Transform cam = Camera.main.transform;
-		Run("open options", "wait 1");
-		Assert.Equal(new Vector3(1, 2, 3), cam.position);
+		Assert.Contains("position (0.00, 0.00, 3.00), rotation (0.00, 0.00, 0.00)", Run("open options", "wait 1", "where Main Camera"));
 		Assert.Equal("RotationPivot(Clone)", cam.parent.name);
-		Input.touches = new[] { new Touch { deltaPosition = new Vector2(5, 0) } };
-		Run("wait 0.2");
-		Assert.True(Quaternion.Angle(cam.parent.rotation, Quaternion.identity) > 1);
-		Input.touches = null;
+		Assert.Matches(@"rotation \(0\.00, [1-9]", Run("drag 5", "where Main Camera"));
 		Run("open statistics", "wait 1");
 		Assert.Null(cam.parent);
-		Assert.Equal(new Vector3(-1, 0, 0), cam.position);
+		Assert.Contains("position (0.00, 0.00, -1.00)", Run("where Main Camera"));
 	}
 
 	[Fact]
@@ -202,7 +181,7 @@ public class SceneHelperTests : GameTest
 		Assert.Equal(4, b.LR.GetPosition(1).z, 3);
 		Run("move Rider 40", "wait 0.1", "move Rider 15", "wait 0.1");
 		Assert.Equal(10, b.LR.GetPosition(1).z, 3); // lines past the partly drawn one keep their state
-		Run("key R", "wait 1");
+		Assert.DoesNotContain("Exception", Run("key R", "wait 1"));
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 }

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using Xunit;
 
 public class ScreenTests : GameTest
@@ -25,6 +24,11 @@ public class ScreenTests : GameTest
 		Assert.Contains("DoBilling 002", Run("tap unlockPanel BuyOne"));
 		Assert.False(ProductInfo.Instance.GetPackage("002").IsBought);
 		Assert.Contains("\nmenu\n", Show());
+		Assert.Equal(Localizator.Get(LocalizatorStrings.Error), UI.instance.unlockPanel.labelState.text);
+		UI.instance.UnlockPackage(ProductInfo.Instance.GetPackage("002"));
+		CmBillingAndroid.Instance.SetPaid(ProductInfo.Instance.unlockAllPacks.cmID);
+		Assert.Contains("label labelState: " + Localizator.Get(LocalizatorStrings.Done) + "!", Show("tap unlockPanel ShowSpecialOffer", "tap unlockPanel BuyAll"));
+		Assert.True(ProductInfo.Instance.unlockAllPacks.IsBought);
 	}
 
 	[Fact]
@@ -100,10 +104,8 @@ public class ScreenTests : GameTest
 	{
 		ToMenu();
 		Assert.Contains("OpenURL " + ProductInfo.Instance.supportUrl, Run("open info", "tap info Support"));
-		((UIUrl)Scenes.Add("link", "UIUrl")).url = "http://link.example";
-		Assert.Contains("OpenURL http://link.example", Run("tap link"));
-		((UIPanelButton)Scenes.Add("toStats", "UIPanelButton")).target = UI.instance.panels.First(p => p.name == "statistics");
-		Assert.Contains("\nstatistics\n", Show("tap toStats"));
+		Assert.Contains("OpenURL http://link.example", Run("add link UIUrl url=http://link.example", "tap link"));
+		Assert.Contains("\nstatistics\n", Show("add toStats UIPanelButton target=statistics", "tap toStats"));
 		Assert.Contains("OpenURL http://www.youtube.com/", Run("tap Game SubscribeYoutube"));
 		Assert.True(GSApp.HasEverSubscribedYoutube);
 		Assert.Contains(Text(LocalizatorStrings.NsecLeft, 3), Show("open teaser"));

@@ -18,8 +18,11 @@ public class ShopTests : GameTest
 	{
 		ToMenu();
 		GSApp.Moneys = 380;
-		Assert.Contains("label price: 100", Show("tap menu Upgrade"));
-		string s = Show("tap Body");
+		string s = Show("tap menu Upgrade");
+		Assert.Contains("label price: 100", s);
+		Assert.DoesNotContain("sprite Locked", s);
+		s = Show("tap Body");
+		Assert.Equal(1, s.Split("sprite Locked").Length - 1); // the armour
 		Assert.Contains("label price: 200", s);
 		Assert.DoesNotContain("label price: 100", s);
 		s = Show("tap viewSource(Clone)#2");
@@ -40,20 +43,17 @@ public class ShopTests : GameTest
 	{
 		ToMenu();
 		GSApp.Moneys = 100;
-		Run("tap menu Upgrade");
-		UIItemView v = (UIItemView)Scenes.Add("view", "UIItemView");
-		v.item = Part("Head_Helmet");
-		v.transform.parent = Commands.Find("customize").transform;
-		Run("wait 0.1");
-		Assert.Equal("100", v.price.text);
-		Run("tap view Buy");
+		Run("tap menu Upgrade", "add customize/view UIItemView item=Parts/Head/Head_Helmet", "wait 0.1");
+		Assert.Contains("label price: 100", Show());
+		Run("tap customize/view Buy");
 		Assert.Equal(0, GSApp.Moneys);
-		Assert.True(v.item.IsBought);
-		Run("tap view Wear");
+		Assert.True(Part("Head_Helmet").IsBought);
+		Run("tap customize/view Wear");
 		Assert.Equal("Head_Helmet,Body_Default", Screen<GSCharacter>("UIRider").config);
-		Run("tap view Sell", "tap quest Yes");
+		Assert.NotNull(Commands.Find("UIRider/Head_Helmet"));
+		Run("tap customize/view Sell", "tap quest Yes");
 		Assert.Equal(50, GSApp.Moneys);
-		Assert.False(v.item.IsBought);
+		Assert.False(Part("Head_Helmet").IsBought);
 	}
 
 	[Fact]
@@ -100,18 +100,6 @@ public class ShopTests : GameTest
 		Run("tap 01 viewSource(Clone) Buy");
 		Assert.Equal(1000, GSApp.Moneys);
 		Assert.Contains("label moneysLabel: 1000", Show());
-	}
-
-	[Fact]
-	public void BuyRefusesPriceAboveBalance()
-	{
-		ToMenu();
-		GSApp.Moneys = 50;
-		Assert.False(GSApp.HaveEnoughMoney(51));
-		Assert.False(GSApp.Buy(51));
-		Assert.Equal(50, GSApp.Moneys);
-		Assert.True(GSApp.Buy(50));
-		Assert.Equal(0, GSApp.Moneys);
 	}
 
 	[Fact]

@@ -1,5 +1,5 @@
 // Stand-in for the carrier billing SDK (CmBillingAndroid): no payment is ever made; it answers "failed" unless a test
-// has set that billing index paid.
+// has said that the user pays that billing index.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,7 +7,7 @@ using UnityEngine;
 public class CmBillingAndroid
 {
 	static readonly CmBillingAndroid instance = new CmBillingAndroid();
-	static readonly HashSet<string> paid = new HashSet<string>();
+	static readonly HashSet<string> paid = new HashSet<string>(), activated = new HashSet<string>();
 
 	public static CmBillingAndroid Instance { get { return instance; } }
 
@@ -18,7 +18,10 @@ public class CmBillingAndroid
 	public void DoBilling(bool useSms, bool isRepeated, string billingIndex, string objectName, string methodName)
 	{
 		Console.Out.WriteLine("DoBilling " + billingIndex);
-		string answer = billingIndex + "|" + (paid.Contains(billingIndex) ? "1" : "2");
+		bool pays = paid.Contains(billingIndex);
+		if (pays)
+			activated.Add(billingIndex);
+		string answer = billingIndex + "|" + (pays ? "1" : "2");
 		GameObject target = GameObject.Find(objectName);
 		if (target == null)
 		{
@@ -29,16 +32,20 @@ public class CmBillingAndroid
 		target.SendMessage(methodName, answer);
 	}
 
-	/// <summary>True only for an index set paid.</summary>
-	public bool GetActivateFlag(string billingIndex) { return paid.Contains(billingIndex); }
+	/// <summary>True only for an index already answered paid.</summary>
+	public bool GetActivateFlag(string billingIndex) { return activated.Contains(billingIndex); }
 
 	public bool IsMusicEnabled() { return true; }
 
 	public void ExitWithUI() { Application.Quit(); }
 
-	/// <summary>Stand-in only, for tests: billing that index answers paid from now on.</summary>
+	/// <summary>Stand-in only, for tests: the user pays when that index is billed from now on.</summary>
 	public void SetPaid(string billingIndex) { paid.Add(billingIndex); }
 
-	/// <summary>Stand-in only: forgets the indices set paid.</summary>
-	public static void Reset() { paid.Clear(); }
+	/// <summary>Stand-in only: forgets the indices set paid and those answered paid.</summary>
+	public static void Reset()
+	{
+		paid.Clear();
+		activated.Clear();
+	}
 }

@@ -26,34 +26,27 @@ namespace UnityEngine
 			else scenes.Add(entry);
 		}
 
-		/// <summary>Destroys every root object not kept by DontDestroyOnLoad, then builds the scene.</summary>
-		public static void LoadLevel(string name)
-		{
-			int i = scenes.FindIndex(s => s.Key == name);
-			if (i < 0) Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
-			else Load(scenes[i]);
-		}
+		/// <summary>At the end of the frame: destroys every root object not kept by DontDestroyOnLoad, then builds the scene.</summary>
+		public static void LoadLevel(string name) { Queue(name, null); }
 
 		public static void LoadLevel(int index)
 		{
 			if (index < 0 || index >= scenes.Count) Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings.");
-			else Load(scenes[index]);
+			else Queue(scenes[index].Key, null);
 		}
 
-		/// <summary>Loads the level at the start of the next frame; the operation is done then.</summary>
+		/// <summary>Loads the level at the end of the frame; the operation is done then.</summary>
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			var op = new AsyncOperation();
-			loads.Add(new KeyValuePair<string, AsyncOperation>(name, op));
+			Queue(name, op);
 			return op;
 		}
 
-		static void Load(KeyValuePair<string, Action> scene)
+		static void Queue(string name, AsyncOperation op)
 		{
-			foreach (GameObject root in Engine.roots.ToArray())
-				if (!root.prefab && !root.keep) Engine.DestroyNow(root);
-			loadedLevelName = scene.Key;
-			scene.Value();
+			if (scenes.FindIndex(s => s.Key == name) < 0) Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+			else loads.Add(new KeyValuePair<string, AsyncOperation>(name, op));
 		}
 
 		internal static void FinishLoads()
@@ -62,8 +55,11 @@ namespace UnityEngine
 			loads.Clear();
 			foreach (KeyValuePair<string, AsyncOperation> load in list)
 			{
-				LoadLevel(load.Key);
-				load.Value.isDone = true;
+				foreach (GameObject root in Engine.roots.ToArray())
+					if (!root.prefab && !root.keep) Engine.DestroyNow(root);
+				loadedLevelName = load.Key;
+				scenes.Find(s => s.Key == load.Key).Value();
+				if (load.Value != null) load.Value.isDone = true;
 			}
 		}
 

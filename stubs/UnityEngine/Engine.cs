@@ -31,13 +31,12 @@ namespace UnityEngine
 		/// <summary>A GameObject outside the scene: its components get no engine messages, Find and LoadLevel skip it.</summary>
 		public static GameObject NewPrefab(string name) { return new GameObject(name, true); }
 
-		/// <summary>One frame: pending loads and Starts, FixedUpdate (per fixedDeltaTime of scaled time), Update, coroutines and invokes, LateUpdate,
-		/// end-of-frame coroutines, deferred destroys.</summary>
+		/// <summary>One frame: pending Starts, FixedUpdate (per fixedDeltaTime of scaled time), Update, coroutines and invokes, LateUpdate,
+		/// end-of-frame coroutines, deferred destroys, then the levels loaded during the frame.</summary>
 		public static void Step()
 		{
 			Time.Advance();
 			Input.BeginFrame();
-			Application.FinishLoads();
 			RunStarts();
 			Time.fixedAcc += Time.deltaTime;
 			while (Time.fixedAcc >= Time.fixedDeltaTime - 1e-6)
@@ -56,6 +55,7 @@ namespace UnityEngine
 			CallAll("LateUpdate");
 			Resume(c => c.wait is WaitForEndOfFrame);
 			FlushDestroys();
+			Application.FinishLoads();
 			Input.EndFrame();
 		}
 
@@ -83,6 +83,13 @@ namespace UnityEngine
 			PlayerPrefs.Reset();
 			global::Messenger.Reset();
 			global::CmBillingAndroid.Reset();
+		}
+
+		/// <summary>Stand-in only: a message with one argument to every script on the active scene objects, as the player
+		/// sends OnApplicationPause.</summary>
+		public static void SendAll(string message, object value)
+		{
+			Send(SceneObjects(), message, value, SendMessageOptions.DontRequireReceiver);
 		}
 
 		/// <summary>Active scene objects, parents before children.</summary>

@@ -23,6 +23,7 @@ namespace UnityEngine
 		public static Touch[] touches { get { return _touches; } set { _touches = value ?? new Touch[0]; } }
 		public static int touchCount { get { return _touches.Length; } }
 		public static DeviceOrientation deviceOrientation { get; set; }
+		public static Vector3 acceleration { get; set; }
 
 		internal static void BeginFrame()
 		{
@@ -47,14 +48,14 @@ namespace UnityEngine
 			_touches = new Touch[0];
 			mousePosition = default(Vector3);
 			deviceOrientation = DeviceOrientation.Unknown;
+			acceleration = default(Vector3);
 		}
 	}
 
-	/// <summary>An 800 x 480 screen at 160 dpi; the settings the scripts change are kept.</summary>
+	/// <summary>A screen 800 pixels wide at 160 dpi; the settings the scripts change are kept.</summary>
 	public static class Screen
 	{
 		public static int width { get { return 800; } }
-		public static int height { get { return 480; } }
 		public static float dpi { get { return 160f; } }
 		public static int sleepTimeout { get; set; }
 		public static ScreenOrientation orientation { get; set; }

@@ -61,18 +61,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static Object Instantiate(Object original) { return Clone(original, false, default(Vector3), default(Quaternion)); }
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Clone(original, true, position, rotation);
-		}
-
 		/// <summary>
 		/// A GameObject (or a component's GameObject) is copied with its children and components, references inside
 		/// the original remapped to the copy; the copy lives in the scene. Other objects are copied field by field.
 		/// </summary>
-		static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
+		public static Object Instantiate(Object original)
 		{
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original is Component oc ? oc.gameObject : null);
@@ -93,11 +86,6 @@ namespace UnityEngine
 				Serialized.FillNulls(pair.Value, 0);
 			}
 			root.name = source.name + "(Clone)";
-			if (place)
-			{
-				root.transform.localPosition = position;
-				root.transform.localRotation = rotation;
-			}
 			root.SetPrefab(false);
 			if (root.running) Engine.Activate(root);
 			return map[original];

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: Rigidbody, joints, colliders and collisions as plain holders (no physics simulation).
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { VelocityChange = 2, Acceleration = 5 }
 
 	public class Rigidbody : Component
 	{
@@ -12,19 +12,17 @@ namespace UnityEngine
 		public Vector3 centerOfMass;
 		public Vector3 inertiaTensor = Vector3.one;
 
-		/// <summary>Velocity change for a push in the given mode over one fixed step (mass 1; divisor: inertia per axis).</summary>
-		static Vector3 Change(Vector3 v, Vector3 divisor, ForceMode mode)
+		/// <summary>Velocity change for a push over one fixed step: an acceleration acts for the step, a velocity change at once.</summary>
+		static Vector3 Change(Vector3 v, ForceMode mode)
 		{
-			if (mode == ForceMode.Force || mode == ForceMode.Impulse)
-				v = new Vector3(v.x / divisor.x, v.y / divisor.y, v.z / divisor.z);
-			return mode == ForceMode.Force || mode == ForceMode.Acceleration ? v * Time.fixedDeltaTime : v;
+			return mode == ForceMode.Acceleration ? v * Time.fixedDeltaTime : v;
 		}
 
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += Change(force, Vector3.one, mode); }
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += Change(force, mode); }
 
-		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
+		public void AddTorque(Vector3 torque, ForceMode mode)
 		{
-			Vector3 w = angularVelocity + Change(torque, inertiaTensor, mode);
+			Vector3 w = angularVelocity + Change(torque, mode);
 			angularVelocity = w.magnitude > maxAngularVelocity ? w.normalized * maxAngularVelocity : w;
 		}
 

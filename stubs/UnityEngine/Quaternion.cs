@@ -57,6 +57,19 @@ namespace UnityEngine
 			return n > 0f ? new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n) : identity;
 		}
 
+		/// <summary>Degrees (0..360) about z, then x, then y, as Unity composes them.</summary>
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				double ax = Math.Asin(Math.Clamp(2.0 * (w * x - y * z), -1.0, 1.0));
+				double ay = Math.Atan2(2.0 * (w * y + x * z), 1.0 - 2.0 * (x * x + y * y));
+				double az = Math.Atan2(2.0 * (w * z + x * y), 1.0 - 2.0 * (x * x + z * z));
+				Func<double, float> deg = r => (float)((r * Mathf.Rad2Deg + 360.0) % 360.0);
+				return new Vector3(deg(ax), deg(ay), deg(az));
+			}
+		}
+
 		public static float Angle(Quaternion a, Quaternion b)
 		{
 			float d = Math.Min(Math.Abs(Dot(a, b)), 1f);

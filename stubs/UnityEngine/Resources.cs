@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Resources, reading <dataPath>/Resources: <path>.txt as a TextAsset, <path>.json as a
-// prefab ({"name", "tag", "active", "position", "components": {"Type": {fields}}, "children": [...]}) or a
+// prefab ({"name", "position", "components": {"Type": {fields}}, "children": [...]}) or a
 // ScriptableObject (an object of its fields). The same path always gives the same object.
 using System;
 using System.Collections;
@@ -135,9 +135,7 @@ namespace UnityEngine
 				var go = new GameObject(e.TryGetProperty("name", out v) ? v.GetString() : defaultName, true);
 				if (root is null) root = go;
 				if (parent is not null) go.transform.SetParent(parent, false);
-				if (e.TryGetProperty("tag", out v)) go.tag = v.GetString();
 				if (e.TryGetProperty("position", out v)) go.transform.localPosition = (Vector3)Value(v, typeof(Vector3), null, "position");
-				if (e.TryGetProperty("active", out v) && v.ValueKind == JsonValueKind.False) go.SetActive(false);
 				if (e.TryGetProperty("components", out v))
 					foreach (JsonProperty p in v.EnumerateObject())
 					{
@@ -220,13 +218,6 @@ namespace UnityEngine
 					Component c = Engine.NewPrefab(name).AddComponent(t);
 					Fill(c, v);
 					return c;
-				}
-				if (t == typeof(GameObject))
-				{
-					var nested = new Loader(key);
-					GameObject go = nested.Prefab(v, name, null);
-					nested.Fix();
-					return go;
 				}
 				object o = typeof(ScriptableObject).IsAssignableFrom(t) ? ScriptableObject.CreateInstance(t)
 					: t == typeof(Color) ? new Color(0, 0, 0, 1) : Serialized.NewInstance(t);

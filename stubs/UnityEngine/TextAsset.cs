@@ -7,9 +7,6 @@ namespace UnityEngine
 	{
 		byte[] _bytes = new byte[0];
 
-		public TextAsset() { }
-		public TextAsset(string text) { bytes = Encoding.UTF8.GetBytes(text ?? ""); }
-
 		public byte[] bytes { get { return _bytes; } set { _bytes = value ?? new byte[0]; } }
 
 		/// <summary>The bytes read as UTF-8 (a leading byte-order mark dropped).</summary>
