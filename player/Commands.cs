@@ -57,7 +57,7 @@ public class Commands
 				Engine.Step();
 				break;
 			case "open":
-				UIPanel panel = Panels().FirstOrDefault(p => p.name == args);
+				UIPanel panel = Screen(args);
 				if (!panel)
 					throw new ArgumentException("no screen '" + args + "'");
 				UI.instance.ShowPanel(panel);
@@ -239,11 +239,20 @@ public class Commands
 		return string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00}, {2:0.00})", v.x, v.y, v.z);
 	}
 
+	/// <summary>The screen (shown or not) of that name; null when there is none.</summary>
+	static UIPanel Screen(string name)
+	{
+		return Panels().FirstOrDefault(p => p.name == name);
+	}
+
 	/// <summary>The active object at the path, else the screen of that name (shown or not).</summary>
 	public static GameObject FindOrScreen(string path)
 	{
-		UIPanel screen = Panels().FirstOrDefault(p => p.name == path);
-		return Find(path) ?? (screen ? screen.gameObject : null);
+		GameObject found = Find(path);
+		if (found)
+			return found;
+		UIPanel screen = Screen(path);
+		return screen ? screen.gameObject : null;
 	}
 
 	static float Number(string text)

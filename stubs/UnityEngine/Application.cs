@@ -8,7 +8,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
-		static readonly List<KeyValuePair<string, AsyncOperation>> loads = new List<KeyValuePair<string, AsyncOperation>>();
+		static readonly List<(KeyValuePair<string, Action> scene, AsyncOperation op)> loads = new List<(KeyValuePair<string, Action> scene, AsyncOperation op)>();
 
 		/// <summary>Settable: the player and tests point it at the folder holding Resources/.</summary>
 		public static string dataPath { get; set; } = Directory.GetCurrentDirectory();
@@ -32,7 +32,7 @@ namespace UnityEngine
 		public static void LoadLevel(int index)
 		{
 			if (index < 0 || index >= scenes.Count) Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings.");
-			else Queue(scenes[index].Key, null);
+			else loads.Add((scenes[index], null));
 		}
 
 		/// <summary>Loads the level at the end of the frame; the operation is done then.</summary>
@@ -45,21 +45,22 @@ namespace UnityEngine
 
 		static void Queue(string name, AsyncOperation op)
 		{
-			if (scenes.FindIndex(s => s.Key == name) < 0) Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
-			else loads.Add(new KeyValuePair<string, AsyncOperation>(name, op));
+			int i = scenes.FindIndex(s => s.Key == name);
+			if (i < 0) Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+			else loads.Add((scenes[i], op));
 		}
 
 		internal static void FinishLoads()
 		{
-			KeyValuePair<string, AsyncOperation>[] list = loads.ToArray();
+			var list = loads.ToArray();
 			loads.Clear();
-			foreach (KeyValuePair<string, AsyncOperation> load in list)
+			foreach (var load in list)
 			{
 				foreach (GameObject root in Engine.roots.ToArray())
 					if (!root.prefab && !root.keep) Engine.DestroyNow(root);
-				loadedLevelName = load.Key;
-				scenes.Find(s => s.Key == load.Key).Value();
-				if (load.Value != null) load.Value.isDone = true;
+				loadedLevelName = load.scene.Key;
+				load.scene.Value();
+				if (load.op != null) load.op.isDone = true;
 			}
 		}
 
