@@ -173,9 +173,9 @@ public class UI : MonoBehaviour {
     protected void OnApplicationPause(bool pause)
     {
         if (pause)
-            Screen.sleepTimeout = 180;
-        else
             Screen.sleepTimeout = 15;
+        else
+            Screen.sleepTimeout = 180;
     }
 
     protected void OnApplicationFocus(bool focus)

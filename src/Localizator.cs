@@ -82,6 +82,8 @@ public class Localizator
 
     public static void RegisterLabel(LocalizatorMultilanguageLabel label)
     {
+        // Destroyed labels are dropped, so labels of unloaded scenes are not kept.
+        labels.RemoveAll(l => l == null);
         labels.Add(label);
     }
 

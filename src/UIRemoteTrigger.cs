@@ -37,8 +37,8 @@ public class UIRemoteTrigger : MonoBehaviour
 				handleInput(Input.mousePosition);
 			}
 
-			// Touches
-			if (Input.touchCount == 1)
+			// A single touch fires once, when it ends, as the mouse does on release.
+			if (Input.touchCount == 1 && Input.touches[0].phase == TouchPhase.Ended)
 			{
 				handleInput(Input.touches[0].position);
 			}

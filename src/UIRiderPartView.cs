@@ -9,6 +9,7 @@ public class UIRiderPartView : MonoBehaviour
 	public UISprite background;
 	public UISprite Locked;
 	public bool selected = false;
+	private Material mat;
 
 	/// <summary>
 	/// Refreshes price, icon, worn marker, lock overlay and tint from the item state.
@@ -24,9 +25,10 @@ public class UIRiderPartView : MonoBehaviour
 			price.text = string.Empty;
 		}
 		
-		// Icon material is cloned so setting the texture does not change the shared material used
-		// by other views.
-		Material mat = ComponentUtils.Clone<Material>(icon.material);
+		// Icon material is cloned once so setting the texture does not change the shared material
+		// used by other views.
+		if (!mat)
+			mat = ComponentUtils.Clone<Material>(icon.material);
 		mat.mainTexture = item.icon;
 		icon.material = mat;
 		current.gameObject.SetActive(item.IsWeared);

@@ -29,7 +29,13 @@ public class SceneHelperTests : GameTest
 		t.SetActive(false);
 		Assert.DoesNotContain("no receiver", Run("click", "click"));
 		t.SetActive(true);
-		Assert.Contains("options\n", Show("click"));
+		// A held or moving finger is no tap; the touch fires when it ends.
+		Input.touches = new[] { new Touch { phase = TouchPhase.Stationary } };
+		Assert.DoesNotContain("options\n", Show("wait 0.2", "drag 5"));
+		Input.touches = new[] { new Touch { phase = TouchPhase.Ended } };
+		Assert.Contains("options\n", Show("wait 0.04"));
+		Input.touches = null;
+		Assert.Contains("options\n", Show("open menu", "click"));
 	}
 
 	[Fact]

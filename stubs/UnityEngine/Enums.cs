@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: enums KeyCode, DeviceOrientation, ScreenOrientation, SendMessageOptions.
+// Stand-in for the Unity engine: enums KeyCode, DeviceOrientation, ScreenOrientation, SendMessageOptions, TouchPhase.
 namespace UnityEngine
 {
 	public enum KeyCode
@@ -19,4 +19,6 @@ namespace UnityEngine
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 }
