@@ -93,7 +93,7 @@ public class Commands
 				Engine.Step();
 				break;
 			case "drag":
-				Input.touches = new[] { new Touch { deltaPosition = new Vector2(Number(args), 0) } };
+				Input.touches = new[] { new Touch { deltaPosition = new Vector2(Number(args), 0), phase = TouchPhase.Moved } };
 				Engine.Step();
 				Input.touches = null;
 				break;
