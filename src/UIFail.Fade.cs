@@ -3,9 +3,9 @@ using UnityEngine;
 
 public partial class UIFail : MonoBehaviour
 {
-	public UnityEngine.AudioClip[] goods;
+	public AudioClip[] goods;
 
-	public UnityEngine.AudioClip[] bads;
+	public AudioClip[] bads;
 
     [HideInInspector]
     public GSRideController controller;
@@ -24,7 +24,7 @@ public partial class UIFail : MonoBehaviour
                 AudioListener.volume = 1f - (time / 5f);
             }
             yield return new WaitForEndOfFrame();
-            time += UnityEngine.Time.deltaTime;
+            time += Time.deltaTime;
         }
         yield break;
     }
