@@ -26,8 +26,8 @@ public class LinkedLineRenderer
     {
         LR.SetPosition(1, Vector3.zero);
         StartZ = LR.transform.position.z;
-        // Quaternion.Angle gives degrees; multiplying by pi/180 gives radians for Mathf.Cos.
-        angle = 0.017453292f * Quaternion.Angle(LR.transform.rotation, Quaternion.identity);
+        // Quaternion.Angle gives degrees; Mathf.Cos takes radians.
+        angle = Mathf.Deg2Rad * Quaternion.Angle(LR.transform.rotation, Quaternion.identity);
         // World Z span of the tilted line. For example, 60° and LengthZ 10 give 5.
         Lenght = Mathf.Abs(Mathf.Cos(angle) * LengthZ);
         End = StartZ + Lenght;
@@ -36,8 +36,8 @@ public class LinkedLineRenderer
     public void Render(float distance)
     {
         // Divides the Z distance by the cosine to get the length along the tilted line.
-        float lenght = (distance - StartZ);
-        LR.SetPosition(1, new Vector3(0, 0, Mathf.Abs(lenght / Mathf.Cos(angle))));
+        float length = (distance - StartZ);
+        LR.SetPosition(1, new Vector3(0, 0, Mathf.Abs(length / Mathf.Cos(angle))));
     }
 
     public void RenderMax()
