@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -8,11 +7,11 @@ public class UIFinish : MonoBehaviour
 
     public UIPanel menu;
 
-    public UnityEngine.AudioClip music;
+    public AudioClip music;
 
-	public UnityEngine.AudioClip[] goods;
+	public AudioClip[] goods;
 
-	public UnityEngine.AudioClip[] bads;
+	public AudioClip[] bads;
 
     public GSRideController controller;
 
@@ -43,7 +42,7 @@ public class UIFinish : MonoBehaviour
         // Checkpoint data is cleared on entry and on every exit path so no later ride resumes
         // mid-level.
         GSRideController.checkpointData = null;
-		UnityEngine.Time.timeScale = 1f;
+		Time.timeScale = 1f;
 		Music.PlayMusic(this.music);
 		LevelInfo currentLevel = UI.CurrentLevel;
 		advice.currentLevel = currentLevel;
@@ -97,13 +96,11 @@ public class UIFinish : MonoBehaviour
         this.position = Camera.main.transform.position + Vector3.up * 5f;
         // The ride controller is destroyed so the bike stops responding; results are read from
         // GSRideController.instance afterwards.
-        UnityEngine.Object.Destroy(this.controller);
+        Destroy(this.controller);
 		this.controller = null;
-        UISlicedSprite[] array = this.stars;
-        for (int i = 0; i < array.Length; i++)
+        foreach (UISlicedSprite star in this.stars)
         {
-            UISlicedSprite uISlicedSprite = array[i];
-            uISlicedSprite.spriteName = "star_no";
+            star.spriteName = "star_no";
         }
         this.cup.spriteName = "cup_no";
         // Each step is awaited, so the values count up one after another: time, points, coins,

@@ -79,10 +79,9 @@ public class UIGame : MonoBehaviour, IGSInput
 
 	protected void Activate()
 	{
-		Transform left = this.LeftButtons;
-		Vector3 vector = (!UserPrefs.Get(UserPrefs.Options.LargeButton)) ? Vector3.one : (Vector3.one * 1.25f);
-        this.RightButtons.localScale = vector;
-        left.localScale = vector;
+		Vector3 buttonScale = (!UserPrefs.Get(UserPrefs.Options.LargeButton)) ? Vector3.one : (Vector3.one * 1.25f);
+        this.RightButtons.localScale = buttonScale;
+        this.LeftButtons.localScale = buttonScale;
 		// Registers this panel as the ride's input source so the controller reads the on-screen
 		// buttons.
 		this.controller = GSRideController.instance;
@@ -115,13 +114,11 @@ public class UIGame : MonoBehaviour, IGSInput
 		}
 		// Screen width in inches; above 7 (tablets) the scaleable controls shrink to 80%. A dpi of
 		// 0 gives infinity here, which also counts as a tablet.
-		if (UnityEngine.Screen.width / UnityEngine.Screen.dpi > 7f)
+		if (Screen.width / Screen.dpi > 7f)
 		{
-			Transform[] array = this.scaleable;
-			for (int i = 0; i < array.Length; i++)
+			foreach (Transform control in this.scaleable)
 			{
-				Transform transform = array[i];
-				transform.localScale = Vector3.one * 0.8f;
+				control.localScale = Vector3.one * 0.8f;
 			}
 		}
 		this.progress.Initialize(this.controller.GetCheckpointPositions());
@@ -131,16 +128,16 @@ public class UIGame : MonoBehaviour, IGSInput
 
 	private void OnEnable()
 	{
-		Messenger<Transform>.AddListener("Fail", new Action<Transform>(this.controllerFailed));
-		Messenger<GSRideController>.AddListener("ControllerFinished", new Action<GSRideController>(this.controllerFinished));
+		Messenger<Transform>.AddListener("Fail", this.controllerFailed);
+		Messenger<GSRideController>.AddListener("ControllerFinished", this.controllerFinished);
 	}
 
 	private void OnDisable()
 	{
 		// A new delegate built from the same method compares equal, so removal works without
 		// keeping the first instance.
-		Messenger<Transform>.RemoveListener("Fail", new Action<Transform>(this.controllerFailed));
-		Messenger<GSRideController>.RemoveListener("ControllerFinished", new Action<GSRideController>(this.controllerFinished));
+		Messenger<Transform>.RemoveListener("Fail", this.controllerFailed);
+		Messenger<GSRideController>.RemoveListener("ControllerFinished", this.controllerFinished);
 		// Stops the label and progress loops; Activate starts them again.
 		base.StopAllCoroutines();
 	}
@@ -231,7 +228,7 @@ public class UIGame : MonoBehaviour, IGSInput
 	private void Restart()
 	{
 		// Time speed and volume are restored because pause or the fail fade may have changed them.
-		UnityEngine.Time.timeScale = 1f;
+		Time.timeScale = 1f;
         AudioListener.volume = 1f;
         GSRideController.checkpointData = null;
 		UI.instance.ReloadLevel();

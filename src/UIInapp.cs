@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class UIInapp : MonoBehaviour
@@ -17,12 +16,12 @@ public class UIInapp : MonoBehaviour
 
 	private void OnEnable()
 	{
-		Messenger.AddListener("MoneysChanged", new Action(this.moneysChanged));
+		Messenger.AddListener("MoneysChanged", this.moneysChanged);
 	}
 
 	private void OnDisable()
 	{
-		Messenger.RemoveListener("MoneysChanged", new Action(this.moneysChanged));
+		Messenger.RemoveListener("MoneysChanged", this.moneysChanged);
 	}
 
 	private void moneysChanged()
@@ -34,11 +33,9 @@ public class UIInapp : MonoBehaviour
 	{
 		// Refreshes the balance label through UpdateView on this object and its children.
 		base.gameObject.BroadcastMessage("UpdateView");
-		UIInappView[] componentsInChildren = this.grid.GetComponentsInChildren<UIInappView>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		foreach (UIInappView oldView in this.grid.GetComponentsInChildren<UIInappView>())
 		{
-			UIInappView component = componentsInChildren[i];
-            UnityEngine.Object.DestroyImmediate(component.gameObject);
+            DestroyImmediate(oldView.gameObject);
 		}
 		int orderNumber = 0;
 		foreach (GSInappItem item in ProductInfo.Instance.inappItems)
@@ -49,15 +46,15 @@ public class UIInapp : MonoBehaviour
 				continue;
 			}
 			orderNumber++;
-			UIInappView uIInappView = ComponentUtils.Clone(this.viewSource);
-			uIInappView.item = item;
+			UIInappView view = ComponentUtils.Clone(this.viewSource);
+			view.item = item;
 			// The two-digit prefix ("01 ", "02 ", and so on) keeps name order matching list order
 			// when the grid sorts by name.
-			uIInappView.name = string.Format("{0,2:00} {1}", orderNumber, uIInappView.name);
-			uIInappView.transform.parent = this.grid.transform;
-			uIInappView.transform.localScale = Vector3.one;
-			uIInappView.transform.localPosition = Vector3.zero;
-			uIInappView.transform.localRotation = Quaternion.identity;
+			view.name = string.Format("{0,2:00} {1}", orderNumber, view.name);
+			view.transform.parent = this.grid.transform;
+			view.transform.localScale = Vector3.one;
+			view.transform.localPosition = Vector3.zero;
+			view.transform.localRotation = Quaternion.identity;
 		}
 		// The earn-for-free entry is always hidden.
 		this.earnForFree.gameObject.SetActive(false);

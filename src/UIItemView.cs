@@ -27,16 +27,16 @@ public class UIItemView : MonoBehaviour
 		if (this.item != null)
 		{
 			this.title.text = this.item.title;
-			int num = this.item.price;
+			int shownPrice = this.item.price;
 			// Owned items show half price, which is what Sell credits; for example price 101 shows 50.
 			if (this.item.IsBought)
 			{
-				num = this.item.price / 2;
+				shownPrice = this.item.price / 2;
 			}
 			// A zero price shows an empty label.
-			if (num > 0)
+			if (shownPrice > 0)
 			{
-				this.price.text = num.ToString();
+				this.price.text = shownPrice.ToString();
 			}
 			else
 			{

@@ -107,7 +107,6 @@ public class UILevelItem : MonoBehaviour
     protected void OnClick()
     {
         // Assumes a parent UILevels exists; without one this throws.
-        UILevels parentComponent = ComponentUtils.GetParentComponent<UILevels>(this);
-        parentComponent.ItemClick(this.info);
+        ComponentUtils.GetParentComponent<UILevels>(this).ItemClick(this.info);
     }
 }

@@ -27,23 +27,21 @@ public class UILevels : MonoBehaviour
     {
         this.clip.transform.localPosition = this.org;
         this.clip.clipRange = this.orgRange;
-        UILevelItem[] componentsInChildren = this.grid.GetComponentsInChildren<UILevelItem>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        foreach (UILevelItem oldItem in this.grid.GetComponentsInChildren<UILevelItem>())
         {
-            UILevelItem component = componentsInChildren[i];
-            Object.DestroyImmediate(component.gameObject);
+            DestroyImmediate(oldItem.gameObject);
         }
 
         // Requires package to be set before activation; UIPackages.ItemClick sets it.
         foreach (LevelInfo info in this.package.levels)
         {
-            UILevelItem uILevelItem = ComponentUtils.Clone(this.item);
-            uILevelItem.info = info;
-            uILevelItem.transform.parent = this.grid.transform;
-            uILevelItem.transform.localPosition = Vector3.zero;
-            uILevelItem.transform.localScale = Vector3.one;
+            UILevelItem levelItem = ComponentUtils.Clone(this.item);
+            levelItem.info = info;
+            levelItem.transform.parent = this.grid.transform;
+            levelItem.transform.localPosition = Vector3.zero;
+            levelItem.transform.localScale = Vector3.one;
             // Called directly because Start on the clone would run only later.
-            uILevelItem.UpdateItem();
+            levelItem.UpdateItem();
         }
         this.grid.Reposition();
     }

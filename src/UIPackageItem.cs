@@ -18,11 +18,11 @@ public class UIPackageItem : MonoBehaviour
 		this.title.text = Localizator.Get(this.info.title);
 		this.image.spriteName = this.info.spriteName;
 		this.background.color = this.info.packageColor;
-		int num = this.info.CalculateScores();
+		int totalScores = this.info.CalculateScores();
 		// Zero or negative scores show a dash instead of "0".
-		if (num > 0)
+		if (totalScores > 0)
 		{
-			this.scores.text = num.ToString("#,##0");
+			this.scores.text = totalScores.ToString("#,##0");
 		}
 		else
 		{
@@ -33,7 +33,6 @@ public class UIPackageItem : MonoBehaviour
 	protected void OnClick()
 	{
 		// Assumes the item sits under a UIPackages; clicking without one would throw.
-		UIPackages parentComponent = ComponentUtils.GetParentComponent<UIPackages>(this);
-		parentComponent.ItemClick(this.info);
+		ComponentUtils.GetParentComponent<UIPackages>(this).ItemClick(this.info);
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class UIPackageUnlock : MonoBehaviour
@@ -9,11 +8,11 @@ public class UIPackageUnlock : MonoBehaviour
     /// </summary>
     public static bool IsInAppInProgress;
 
-    public UnityEngine.GameObject unlockAll;
+    public GameObject unlockAll;
 
-    public UnityEngine.GameObject unlockOne;
+    public GameObject unlockOne;
 
-	public UnityEngine.GameObject inProgress;
+	public GameObject inProgress;
 
 	public GameObject back;
 
@@ -115,7 +114,7 @@ public class UIPackageUnlock : MonoBehaviour
 
     private void BuyAll()
     {
-        ProductInfo.Instance.unlockAllPacks.Purchase(new Action(this.BackAfterBuying));
+        ProductInfo.Instance.unlockAllPacks.Purchase(this.BackAfterBuying);
     }
 
     private void BuyOne()

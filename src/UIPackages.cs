@@ -15,19 +15,17 @@ public class UIPackages : MonoBehaviour
     {
 		// Old entries are destroyed immediately, not deferred, so they are gone before the grid
 		// repositions the new ones.
-		UIButton[] componentsInChildren = this.grid.GetComponentsInChildren<UIButton>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		foreach (UIButton oldButton in this.grid.GetComponentsInChildren<UIButton>())
 		{
-			UIButton component = componentsInChildren[i];
-            UnityEngine.Object.DestroyImmediate(component.gameObject);
+            DestroyImmediate(oldButton.gameObject);
 		}
 		foreach (PackageInfo info in ProductInfo.Instance.packages)
         {
-            UIPackageItem uIPackageItem = ComponentUtils.Clone(this.item);
-            uIPackageItem.info = info;
-            uIPackageItem.transform.parent = this.grid.transform;
-            uIPackageItem.transform.localPosition = Vector3.zero;
-            uIPackageItem.transform.localScale = Vector3.one;
+            UIPackageItem packageItem = ComponentUtils.Clone(this.item);
+            packageItem.info = info;
+            packageItem.transform.parent = this.grid.transform;
+            packageItem.transform.localPosition = Vector3.zero;
+            packageItem.transform.localScale = Vector3.one;
 		}
         this.grid.Reposition();
     }
