@@ -24,7 +24,7 @@ public class GSWheel : MonoBehaviour
 	private Transform trailTransform;
 		
 	/// <summary>
-	/// Not assigned in the code shown.
+	/// Never assigned.
 	/// </summary>
 	private float PiR2;//2pi(radius)
 	/// <summary>
@@ -148,7 +148,7 @@ public class GSWheel : MonoBehaviour
 		// Only the impulse component along the contact normal counts, so sliding contact does not
 		// squash the wheel.
 		Vector3 impulse = Vector3.Project(coll.impactForceSum, coll.contacts[0].normal);
-		float mg = impulse.magnitude * 1f;
+		float mg = impulse.magnitude;
 		if(mg > 2){
 			// This simplifies to mg/100, clamped to the 0..1 range. An impulse of 30 shrinks every
 			// axis by 0.3, and 100 or more shrinks it by 1.

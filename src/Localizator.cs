@@ -26,7 +26,7 @@ public class Localizator
     {
         // The tables must exist before loading, because the loader indexes them per language. An
         // empty string marks a missing translation.
-        FillDicionary();
+        FillDictionary();
         LoadTranslationFile();
         ChangeLanguage(GetCurrentLanguage());
     }
@@ -140,7 +140,7 @@ public class Localizator
         return new Vector3(currentWithoutMod.x + size, currentWithoutMod.y + size, 1);
     }
 
-    private static void FillDicionary()
+    private static void FillDictionary()
     {
         translations = new Dictionary<LocalizatorLanguages, Dictionary<string, string>>();
         foreach (LocalizatorLanguages language in Enum.GetValues(typeof(LocalizatorLanguages)))

@@ -59,11 +59,10 @@ public class PackageInfo
 	
 	public bool CanPlayLevel(int index)
 	{
-		bool isUnlocked = true;
 		// Playable if free, or in range and either reached by progress or unlocked; negative
 		// indices are playable since any index below freeLevelsCount passes.
 		return index < freeLevelsCount || (index >= 0 && levels.Length > index && (PassedLevel >= index || 
-		                                                                           levels[index].Unlocked == isUnlocked));
+		                                                                           levels[index].Unlocked));
 	}
 
 	public int GetUnlockPrice(LevelInfo level)

@@ -66,7 +66,7 @@ public class UIBikeCustomize : MonoBehaviour
             GameObject bikeGo = obj as GameObject;
             // Assumes every asset under "Bikes" is a GameObject; any other asset type makes bikeGo
             // null and this line throws.
-            GSBike bike = bikeGo.GetComponent<GSBike>() as GSBike;
+            GSBike bike = bikeGo.GetComponent<GSBike>();
             if (bike)
             {
                 bikes.Add(bike);
@@ -202,7 +202,6 @@ public class UIBikeCustomize : MonoBehaviour
             {
                 if (GSApp.Moneys >= totalPrice)
                 {
-                    List<string> packParts = new List<string>();
                     // Stores the bike, or its painted variant, before the coins are taken.
                     GSApp.Bike = BikeOrPaintedBike();
                     GSApp.Buy(totalPrice);

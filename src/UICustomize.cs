@@ -22,7 +22,7 @@ public class UICustomize: MonoBehaviour
     private Animation BikeLift;
     
     private Vector3 startPos;
-    private Vector4 startCliping;
+    private Vector4 startClipping;
     
     private GSCharacter character;
     private UIRiderPartGroup[] groupViews;
@@ -34,7 +34,7 @@ public class UICustomize: MonoBehaviour
         // Stores the grid scroll position and clip range so each group change can return the list
         // to the top.
         startPos = clip.transform.localPosition;
-        startCliping = clip.clipRange;
+        startClipping = clip.clipRange;
     }
     
 	void Activate ()
@@ -170,11 +170,11 @@ public class UICustomize: MonoBehaviour
             partView.transform.localScale = Vector3.one;
             // The list tracks exactly the cells this screen created, so cleanup never touches
             // other children.
-            currentPartsInGrid.Add(partView.GetComponent<UIRiderPartView>());
+            currentPartsInGrid.Add(partView);
         }
         
         clip.transform.localPosition = startPos;
-        clip.clipRange = startCliping;
+        clip.clipRange = startClipping;
         grid.Reposition();
         if (isFirstOpenShop)
         {
@@ -227,13 +227,7 @@ public class UICustomize: MonoBehaviour
             GSApp.Character = character.config;
             Back();
         }else if (sum <= GSApp.Moneys){
-            List<string> packParts = new List<string>();
             foreach (GSRiderPart part in character.GetParts()){
-                if (!part.IsBought)
-                {
-                    packParts.Add(part.gameObject.name);
-                    GSRiderPart storePart = part.GetUIPart();
-                }
                 // Every worn part is marked owned, including ones that were already owned.
                 part.IsBought = true;
             }

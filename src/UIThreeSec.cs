@@ -14,7 +14,7 @@ public class UIThreeSec : MonoBehaviour
 	private bool shown = false;
 	
 	private Transform _transform;
-	private float defaulfAlpha;
+	private float defaultAlpha;
 	private Vector3 defaultScale;
 
 	protected void Awake()
@@ -75,7 +75,7 @@ public class UIThreeSec : MonoBehaviour
 		}
 
 		// Default glow values are saved to restore on disable and to scale the pulse alpha.
-		defaulfAlpha = glow.alpha;
+		defaultAlpha = glow.alpha;
 		defaultScale = glow.transform.localScale;
 	}
 	
@@ -94,7 +94,7 @@ public class UIThreeSec : MonoBehaviour
 	
 	protected void OnDisable()
 	{
-		glow.alpha = defaulfAlpha;
+		glow.alpha = defaultAlpha;
 		glow.transform.localScale = defaultScale;
 		
 		gameObject.transform.localScale = Vector3.one;
@@ -105,7 +105,7 @@ public class UIThreeSec : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 
 		// Adds a new Rotation each time the animation runs, spinning at 45 about the Z axis.
-		Rotation rot = glow.gameObject.AddComponent(typeof(Rotation)) as Rotation;
+		Rotation rot = glow.gameObject.AddComponent<Rotation>();
 		rot.localy = true;
 		rot.speed = 45;
 		rot.axis = new Vector3(0, 0, 1);
@@ -127,7 +127,7 @@ public class UIThreeSec : MonoBehaviour
         while(time < dur)
         {
 			time += Time.deltaTime;
-            glow.alpha = Mathf.Lerp(start * defaulfAlpha, end * defaulfAlpha, time/dur);
+            glow.alpha = Mathf.Lerp(start * defaultAlpha, end * defaultAlpha, time/dur);
 			glow.transform.localScale = defaultScale * Mathf.Lerp(start, end, time/dur);
 			// The whole tip scales with the glow, e.g. ratio 1.5 makes it 1.5 times its size at
 			// peak.
@@ -135,7 +135,7 @@ public class UIThreeSec : MonoBehaviour
 			yield return null;
         }
 		
-        glow.alpha = Mathf.Lerp(start * defaulfAlpha, end * defaulfAlpha, 1);
+        glow.alpha = Mathf.Lerp(start * defaultAlpha, end * defaultAlpha, 1);
 		glow.transform.localScale = defaultScale * Mathf.Lerp(start, end, 1);
 	}
 }
